@@ -1,0 +1,53 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Passes the account parameters to GreeAdsReward.
+/// </summary>
+public class GreeAdsRewardManager : MonoBehaviour
+{
+    /// <summary>
+    /// アンドロイド用のパラメータ
+    /// </summary>
+    [SerializeField]
+    private AccountInfo accountInfoAndroid;
+    /// <summary>
+    /// IOS用のパラメータ
+    /// </summary>
+    [SerializeField]
+    private AccountInfo accounInfoIOS;
+    /// <summary>
+    /// Aus Smart Pass.
+    /// </summary>
+    [SerializeField]
+    private AccountInfo accountInfoAuSmartPass;
+
+    private AccountInfo info ()
+    {
+        // The Android account is returned on every platform.
+        return accountInfoAndroid;
+    }
+
+    [System.Serializable]
+    public class AccountInfo
+    {
+        public string siteId;
+        public string siteKey;
+        public bool useSandbox;
+        public string campaignID;
+        public string advertisement;
+        public string url_scheme;
+    }
+
+    public void SendID ()
+    {
+        // Values are trimmed because inspector strings may carry surrounding whitespace. A null
+        // field would throw here.
+        GreeAdsReward.setAppInfo (info ().siteId.Trim (), info ().siteKey.Trim (), info ().useSandbox);
+    }
+
+    public void SendCV ()
+    {
+        GreeAdsReward.sendAction (info ().campaignID.Trim (), info ().advertisement.Trim (), info ().url_scheme.Trim ());
+    }
+}

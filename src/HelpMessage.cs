@@ -1,0 +1,24 @@
+/// <summary>
+/// 表示するヘルプメッセージの内容
+/// </summary>
+public class HelpMessage
+{
+    /// <summary>
+    /// isShow sets IsShowSettable.
+    /// </summary>
+    public HelpMessage(string msg, bool isAutoClose, bool isShow)
+    {
+        Message = msg;
+        IsAutoClose = isAutoClose;
+        IsShowSettable = isShow;
+    }
+
+    /// <summary>メッセージ本文</summary>
+    public string Message { get; set; }
+
+    /// <summary>自動で閉じるかどうか</summary>
+    public bool IsAutoClose { get; set; }
+
+    /// <summary>表示設定が可能かどうか</summary>
+    public bool IsShowSettable { get; set; }
+}
