@@ -11,7 +11,7 @@ using System.Xml.Serialization;
 /// 配列なのでコードからアクセスさせる場合、
 /// staticのinit()を通してください。
 /// </summary>
-public class GlobalDB : MonoSingleton<GlobalDB>
+public class GlobalDB : SingletonMonoBehaviour<GlobalDB>
 {
     #region staticパラメータ
     /// <summary>ぽちょることができる回復時間</summary>

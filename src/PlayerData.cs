@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 
 
-public class PlayerData : MonoSingleton<PlayerData> {
+public class PlayerData : SingletonMonoBehaviour<PlayerData> {
 
     public static PlayerSaveData psavedata;
 
@@ -59,7 +59,7 @@ public class PlayerData : MonoSingleton<PlayerData> {
         psavedata.VolumeSE = 1d;
         psavedata.IsPShopUnLock = false;
         psavedata.IsPTSelectUnLock = false;
-        psavedata.LastBoostTime = string.Format("{0:hh:mm:ss}", TimeSpan.Zero);
+        psavedata.LastBoostTime = string.Format("{0:hh\\:mm\\:ss}", TimeSpan.Zero);
         psavedata.LastLoginTime = string.Empty;
         psavedata.UsedTutorialImgl.Clear();
         psavedata.IsHelpMessage = true;
@@ -87,7 +87,7 @@ public class PlayerData : MonoSingleton<PlayerData> {
                         if (pp.NormalPochas.Count < GlobalDB.NUMBER_NORMLSLOT)
                             pp.NormalPochas.Add(data.ID);
                         break;
-                    case PRareType.Sp:
+                    case PRareType.SP:
                         if (pp.SpPochas.Count < GlobalDB.NUMBER_SPSLOT)
                             pp.SpPochas.Add(data.ID);
                         break;
@@ -157,7 +157,7 @@ public class PlayerData : MonoSingleton<PlayerData> {
     {
         // CurrentLastBoostTime is written to the save on every call, so the in-memory value wins
         // over whatever was loaded.
-        psavedata.LastBoostTime = string.Format("{0:hh:mm:ss}", CurrentLastBoostTime);
+        psavedata.LastBoostTime = string.Format("{0:hh\\:mm\\:ss}", CurrentLastBoostTime);
         string json = LitJson.JsonMapper.ToJson(psavedata);
         ES2.Save(json, "psavedata?tag=json");
     }
@@ -238,7 +238,7 @@ public class PlayerData : MonoSingleton<PlayerData> {
         psavedata.IsHelpMessage = true;
         psavedata.IsPShopUnLock = true;
         psavedata.IsPTSelectUnLock = true;
-        psavedata.LastBoostTime = string.Format("{0:hh:mm:ss}", TimeSpan.Zero);
+        psavedata.LastBoostTime = string.Format("{0:hh\\:mm\\:ss}", TimeSpan.Zero);
         psavedata.LastLoginTime = string.Empty;
         ResetInstanceVariable();
 
@@ -263,7 +263,7 @@ public class PlayerData : MonoSingleton<PlayerData> {
                     if (pp.NormalPochas.Count < GlobalDB.NUMBER_NORMLSLOT)
                         pp.NormalPochas.Add(data.ID);
                     break;
-                case PRareType.Sp:
+                case PRareType.SP:
                     if (pp.SpPochas.Count < GlobalDB.NUMBER_SPSLOT)
                         pp.SpPochas.Add(data.ID);
                     break;
@@ -294,7 +294,7 @@ public class PlayerData : MonoSingleton<PlayerData> {
         psavedata.IsHelpMessage = true;
         psavedata.IsPShopUnLock = true;
         psavedata.IsPTSelectUnLock = true;
-        psavedata.LastBoostTime = string.Format("{0:hh:mm:ss}", TimeSpan.Zero);
+        psavedata.LastBoostTime = string.Format("{0:hh\\:mm\\:ss}", TimeSpan.Zero);
         psavedata.LastLoginTime = string.Empty;
         ResetInstanceVariable();
 
@@ -324,7 +324,7 @@ public class PlayerData : MonoSingleton<PlayerData> {
                         if (pp.NormalPochas.Count < GlobalDB.NUMBER_NORMLSLOT)
                             pp.NormalPochas.Add(data.ID);
                         break;
-                    case PRareType.Sp:
+                    case PRareType.SP:
                         if (pp.SpPochas.Count < GlobalDB.NUMBER_SPSLOT)
                             pp.SpPochas.Add(data.ID);
                         break;

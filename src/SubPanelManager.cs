@@ -144,7 +144,7 @@ public class SubPanelManager : MonoBehaviour {
     /// </summary>
     private bool CheckNewPocha() {
         var ret = GlobalDB.pochadbdatas.Any(p =>
-                                    p.POPENCONDITION == PX_OPEN_CONDITION.PX_OPEN_AT_LVLUP &&
+                                    p.POPENCONDITION == POpenCondition.LevelUp &&
                                     p.PRARETYPE != PRareType.Rare &&
                                     p.Open_pram1 == PlayerData.psavedata.PlayerLevel &&
                                     !PlayerData.psavedata.PPochaData[ p.ID ].IsReleasePocha

@@ -1,0 +1,8 @@
+/// <summary>
+/// The scene the game is in.
+/// </summary>
+public enum CurrentScene {
+	None,
+	Home,
+	Game,
+}

@@ -1,0 +1,13 @@
+namespace GarbeTec
+{
+    /// <summary>
+    /// The kind of an Animator parameter that an AnimationParam names.
+    /// </summary>
+    internal enum AnimationParamType
+    {
+        Float,
+        Int,
+        Bool,
+        Trigger,
+    }
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// A bonus that BonusManager starts, plays and finishes in turn, reading the flags to follow
+/// each stage.
+/// </summary>
+public interface IBonus {
+	bool IsStart { get; set; }
+	bool IsPlaying { get; set; }
+	bool IsFinish { get; set; }
+	/// <summary>
+	/// The row's Exparam, e.g. which present-box table a present chance uses.
+	/// </summary>
+	int ExParam { get; set; }
+	PBonusType BonusType { get; set; }
+	/// <summary>
+	/// The bonus icon shown while the bonus waits or runs, if the row uses one.
+	/// </summary>
+	GameObject BIconObj { get; set; }
+	void StartBonus();
+	void PlayingBonus();
+	void FinishBonus();
+}

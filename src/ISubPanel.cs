@@ -1,0 +1,7 @@
+/// <summary>
+/// A sub panel that SubPanelManager slides in and out; told when each slide has ended.
+/// </summary>
+public interface ISubPanel {
+	void MoveInComplete();
+	void MoveOutComplete();
+}

@@ -1,0 +1,14 @@
+/// <summary>
+/// What a present box holds.
+/// </summary>
+public enum PBoxItem {
+	None,
+	DropPochaPTRandom,
+	DropPochaPTOnly,
+	DropPochaRare,
+	PochaCoin,
+	MagicalCandy,
+	BonusDoubleTime,
+	BonusPirtyTime,
+	NewFace,
+}

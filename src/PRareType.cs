@@ -1,0 +1,8 @@
+/// <summary>
+/// Rarity of a pocha.
+/// </summary>
+public enum PRareType {
+	Normal,
+	SP,
+	Rare,
+}

@@ -1,0 +1,15 @@
+// Stand-in for UnityEngine.EventSystems.UIBehaviour: the base of the UI components, with Unity's
+// messages as protected virtual methods (the engine finds them by name, most-derived first).
+namespace UnityEngine.EventSystems
+{
+	public abstract class UIBehaviour : MonoBehaviour
+	{
+		protected virtual void Awake() { }
+		protected virtual void OnEnable() { }
+		protected virtual void Start() { }
+		protected virtual void OnDisable() { }
+		protected virtual void OnDestroy() { }
+
+		public virtual bool IsActive() => isActiveAndEnabled;
+	}
+}

@@ -1,0 +1,77 @@
+// Stand-in for UnityEngine.UI.ScrollRect: a drag moves the content along the enabled axes, kept
+// within the viewport (content anchored at the viewport's top left).
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+	public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+	{
+		[SerializeField] RectTransform m_Content;
+		[SerializeField] RectTransform m_Viewport;
+		[SerializeField] bool m_Horizontal = true;
+		[SerializeField] bool m_Vertical = true;
+
+		[System.NonSerialized] bool dragging;
+		[System.NonSerialized] Vector2 pointerStart, contentStart;
+
+		public RectTransform content { get => m_Content; set => m_Content = value; }
+		/// <summary>The visible area; the scroll rect's own rect when none is set.</summary>
+		public RectTransform viewport { get => m_Viewport; set => m_Viewport = value; }
+		public bool horizontal { get => m_Horizontal; set => m_Horizontal = value; }
+		public bool vertical { get => m_Vertical; set => m_Vertical = value; }
+
+		RectTransform ViewRect => m_Viewport != null ? m_Viewport : transform as RectTransform;
+
+		Vector2 Hidden
+		{
+			get
+			{
+				var view = ViewRect;
+				if (m_Content == null || view == null) return Vector2.zero;
+				return new Vector2(Mathf.Max(0f, m_Content.sizeDelta.x - view.sizeDelta.x), Mathf.Max(0f, m_Content.sizeDelta.y - view.sizeDelta.y));
+			}
+		}
+
+		/// <summary>1 at the top, 0 at the bottom.</summary>
+		public float verticalNormalizedPosition
+		{
+			get
+			{
+				float hidden = Hidden.y;
+				if (m_Content == null || hidden <= 0f) return 0f;
+				return 1f - m_Content.anchoredPosition.y / hidden;
+			}
+			set
+			{
+				float hidden = Hidden.y;
+				if (m_Content == null || hidden <= 0f) return;
+				m_Content.anchoredPosition = new Vector2(m_Content.anchoredPosition.x, (1f - value) * hidden);
+			}
+		}
+
+		public virtual void OnBeginDrag(PointerEventData eventData)
+		{
+			if (!IsActive() || m_Content == null) return;
+			dragging = true;
+			pointerStart = eventData.position;
+			contentStart = m_Content.anchoredPosition;
+		}
+
+		public virtual void OnDrag(PointerEventData eventData)
+		{
+			if (!dragging || !IsActive() || m_Content == null) return;
+			var pos = contentStart + (eventData.position - pointerStart);
+			var hidden = Hidden;
+			var current = m_Content.anchoredPosition;
+			// Content moves right to reveal the left and up to reveal the bottom.
+			float x = m_Horizontal ? Mathf.Clamp(pos.x, -hidden.x, 0f) : current.x;
+			float y = m_Vertical ? Mathf.Clamp(pos.y, 0f, hidden.y) : current.y;
+			m_Content.anchoredPosition = new Vector2(x, y);
+		}
+
+		public virtual void OnEndDrag(PointerEventData eventData)
+		{
+			dragging = false;
+		}
+	}
+}
