@@ -37,12 +37,24 @@ namespace Host
 			return go;
 		}
 
-		/// <summary>Adds a script and fills its unset serialized fields, as a prefab file would hold them.</summary>
+		static readonly List<Component> toFill = new List<Component>();
+
+		/// <summary>Adds a script; once the scene or prefab is built, its serialized fields left unset
+		/// are filled as a scene file would hold them (see Fill).</summary>
 		public static T Add<T>(GameObject go) where T : Component
 		{
 			var c = go.AddComponent<T>();
-			Fill(c);
+			toFill.Add(c);
 			return c;
+		}
+
+		/// <summary>Runs a scene or prefab build, then fills what it left unset.</summary>
+		public static R Done<R>(Func<R> build)
+		{
+			var result = build();
+			foreach (var c in toFill.ToList()) Fill(c);
+			toFill.Clear();
+			return result;
 		}
 
 		static IEnumerable<FieldInfo> Serialized(Type type)
@@ -130,6 +142,6 @@ namespace Host
 		public static UnityEngine.UI.Text Text(string name, GameObject parent) => Ui(name, parent, typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>();
 
 		/// <summary>Registers a prefab built on first load.</summary>
-		public static void Prefab(string path, Func<GameObject> build) => Engine.RegisterPrefab(path, build);
+		public static void Prefab(string path, Func<GameObject> build) => Engine.RegisterPrefab(path, () => Done(build));
 	}
 }

@@ -1,5 +1,7 @@
-// The example that does the engine's part: registers prefabs the game loads from Resources.
+// The example that does the engine's part: registers the home screen's prefabs (Resources/Home/...).
 using UnityEngine;
+using UnityEngine.UI;
+using static Host.Build;
 
 namespace Host
 {
@@ -7,6 +9,12 @@ namespace Host
 	{
 		public static void Register()
 		{
+			Prefab("Home/Loading", () =>
+			{
+				var go = Ui("Loading", null, typeof(Image));
+				Set(Add<DataCheck>(go), "textMsg", Text("Message", go));
+				return go;
+			});
 		}
 	}
 }

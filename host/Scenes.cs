@@ -4,15 +4,15 @@ using UnityEngine;
 
 namespace Host
 {
-	static class Scenes
+	public static class Scenes
 	{
 		public const string Home = "home";
 		public const string Main = "main";
 
 		public static void Register()
 		{
-			Engine.RegisterScene(Home, HomeScene.Build);
-			Engine.RegisterScene(Main, MainScene.Build);
+			Engine.RegisterScene(Home, () => Build.Done(() => { HomeScene.Build(); return 0; }));
+			Engine.RegisterScene(Main, () => Build.Done(() => { MainScene.Build(); return 0; }));
 		}
 	}
 
@@ -25,6 +25,8 @@ namespace Host
 			HomePrefabs.Register();
 			GamePrefabs.Register();
 			PanelPrefabs.Register();
+			BonusPrefabs.Register();
+			DebugPrefabs.Register();
 		}
 	}
 }
