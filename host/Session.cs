@@ -17,7 +17,7 @@ namespace Host
 	public sealed class Session
 	{
 		/// <summary>The path of the game's touch area (a pointer down there is a throw).</summary>
-		public static string TouchArea = "Canvas/UI/TouchArea";
+		public static string TouchArea = "Canvas_Main/Panel/TouchArea";
 
 		public bool Quit { get; private set; }
 
@@ -42,6 +42,7 @@ namespace Host
 		public string Run(string line)
 		{
 			var before = Snapshot();
+			int played = AudioSource.Played.Count;
 			var output = new StringWriter();
 			var console = Console.Out;
 			Console.SetOut(output);
@@ -51,6 +52,7 @@ namespace Host
 				if (!string.IsNullOrEmpty(reply)) output.WriteLine(reply);
 				if (!line.TrimStart().StartsWith("show"))
 					foreach (var change in Diff(before, Snapshot())) output.WriteLine(change);
+				if (AudioSource.Played.Count > played) output.WriteLine("  sound: " + string.Join(", ", AudioSource.Played.Skip(played)));
 			}
 			catch (Exception e) when (!(e is OutOfMemoryException))
 			{
@@ -89,6 +91,12 @@ namespace Host
 					Send(Find(Arg(1)), Arg(2), words.Skip(3).ToArray());
 					Engine.Step();
 					return null;
+				case "open":
+					var panel = (GameObject)Object.Instantiate(Resources.Load(Arg(1)));
+					panel.transform.SetParent(Find(Arg(2)).transform, false);
+					panel.GetComponent<PopMsgAnimation>()?.OpenPanel();
+					Engine.Step();
+					return null;
 				case "drag":
 					var dropped = PointerInput.Drag(Find(Arg(1)), Find(Arg(2)));
 					Engine.Step();
@@ -104,6 +112,7 @@ namespace Host
 					return null;
 				case "enter":
 					var other = Find(Arg(2)).GetComponent<Collider>();
+					if (Find(Arg(1)).GetComponent<Collider>()?.enabled == false) return "collider off: " + Arg(1);
 					Find(Arg(1)).SendMessage("OnTriggerEnter", other);
 					Engine.Step();
 					return null;
@@ -126,7 +135,7 @@ namespace Host
 			}
 		}
 
-		const string Usage = "commands: wait SECONDS | tap X [Y] | click PATH | send PATH METHOD [ARG] | drag FROM TO | set PATH VALUE | land PATH [ON] | enter AREA PATH | pause | resume | quit | show [PATH]";
+		const string Usage = "commands: wait SECONDS | tap X [Y] | click PATH | send PATH METHOD [ARG] | open PREFAB PARENT | drag FROM TO | set PATH VALUE | land PATH [ON] | enter AREA PATH | pause | resume | quit | show [PATH]";
 
 		/// <summary>Finds an object by a path of names from any level ("(Clone)" may be left out);
 		/// among several, the newest active one.</summary>
@@ -139,10 +148,20 @@ namespace Host
 				var t = go.transform;
 				bool match = true;
 				for (int i = parts.Length - 1; i >= 0 && match; i--, t = t?.parent)
-					match = t != null && (t.name == parts[i] || t.name == parts[i] + "(Clone)");
+					match = t != null && Named(t, parts[i]);
 				if (match && (best == null || go.activeInHierarchy || !best.activeInHierarchy)) best = go;
 			}
 			return best ?? throw new ArgumentException("no object " + path);
+		}
+
+		/// <summary>Whether t has the name; "Name[n]" is the n-th (from 0) of its parent's children so named.</summary>
+		static bool Named(Transform t, string part)
+		{
+			int k = part.EndsWith("]") ? part.LastIndexOf('[') : -1;
+			string name = k > 0 ? part.Substring(0, k) : part;
+			bool Is(Transform c) => c.name == name || c.name == name + "(Clone)";
+			if (!Is(t) || k <= 0) return Is(t);
+			return t.parent != null && t.parent.Cast<Transform>().Where(Is).ElementAtOrDefault(int.Parse(part.Substring(k + 1, part.Length - k - 2))) == t;
 		}
 
 		public static string PathOf(GameObject go)
@@ -198,8 +217,8 @@ namespace Host
 					case Slider s: parts.Add("slider " + s.value.ToString("0.##", CultureInfo.InvariantCulture)); break;
 					case Toggle t: parts.Add(t.isOn ? "on" : "off"); break;
 					case Dropdown d: parts.Add("option " + (d.options.Count > d.value ? d.options[d.value].text : d.value.ToString())); break;
-					case Button b: parts.Add(b.interactable ? "[button]" : "[button, disabled]"); break;
-					case Image i when full: parts.Add("image " + (i.sprite != null ? i.sprite.name : "none") + (i.color != Color.white ? " " + i.color : "")); break;
+					case Button b: parts.Add(b.interactable && b.enabled ? "[button]" : "[button, disabled]"); break;
+					case Image i when full: parts.Add("image " + (i.sprite != null ? i.sprite.name : "none") + (i.color != Color.white ? " " + i.color : "") + (i.enabled ? "" : " hidden")); break;
 					case CanvasGroup g when full && (g.alpha < 1 || !g.blocksRaycasts): parts.Add("alpha " + g.alpha.ToString("0.##", CultureInfo.InvariantCulture) + (g.blocksRaycasts ? "" : " no-input")); break;
 				}
 			}

@@ -187,6 +187,10 @@ public class DataCheck : PopMsgAnimation {
 	/// Signin this instance.
 	/// </summary>
 	public void Signin(){
+		// The first sign-up makes the account; it is kept in the save once signed up.
+		if (PlayerData.psavedata.NcmbAccountData.Count == 0) {
+			PlayerData.psavedata.NcmbAccountData = GenerateIdPW ();
+		}
 		NCMBUser user = new NCMBUser();
 		user.UserName = PlayerData.psavedata.NcmbAccountData["ID"];
 		user.Password = PlayerData.psavedata.NcmbAccountData["PW"];;

@@ -67,7 +67,7 @@ public class DoubleTime : MonoBehaviour,IBonus {
 		while (currentTime > 0.0f) {
 			currentTime -= Time.deltaTime;
 			if (countText != null) {
-				countText.text = currentTime.ToString("0");
+				countText.text = Mathf.Max(currentTime, 0f).ToString("0");
 			}
 			yield return 0;
 		}

@@ -442,7 +442,7 @@ public class GameManager : MonoBehaviour
 		//コイン倍率計算の場所に移行
 		int point = GetPointCalculation (srcPoint);
 		//コインとしてセーブデータにポイントを増加させます
-		PlayerData.psavedata.Coin += GetPointCalculation (point);
+		PlayerData.psavedata.Coin += point;
 		//プレイヤーの経験値を増加
 		PlayerData.psavedata.PlayerExp += point;
 		PlayerData.psavedata.PlayerToltaExp += point;

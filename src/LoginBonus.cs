@@ -75,7 +75,7 @@ public class LoginBonus : MonoBehaviour
             if (PlayerData.psavedata.LastLoginTime == string.Empty)
             {
                 // 初回ログイン
-                giveItems = GlobalDB.FIRSTLOGINBONUS_ITEM_LISTS;
+                giveItems = new List<LoginBonusItem>(GlobalDB.FIRSTLOGINBONUS_ITEM_LISTS);
                 // The date is saved before any item is given, so a later check on the same day
                 // goes straight to the pre-registration gifts.
                 PlayerData.psavedata.LastLoginTime = todayDate.ToString("yyyy/MM/dd");
@@ -83,7 +83,7 @@ public class LoginBonus : MonoBehaviour
             }
             else
             {
-                giveItems = GlobalDB.LOGINBONUS_ITEM_LISTS;
+                giveItems = new List<LoginBonusItem>(GlobalDB.LOGINBONUS_ITEM_LISTS);
 
                 // The saved string must parse as a date, or this throws. Only a strictly later day
                 // grants the daily list; the same day, or a clock set back, skips to the

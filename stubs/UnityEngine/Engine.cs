@@ -299,13 +299,16 @@ namespace UnityEngine
 		static void DestroyTree(GameObject go, bool detach)
 		{
 			foreach (var child in go.transform.children.ToArray()) DestroyTree(child.gameObject, false);
-			foreach (var c in go.components.ToArray()) DestroyComponent(c);
+			// Every script hears OnDestroy while its siblings still exist, as in Unity.
+			var components = go.components.ToArray();
+			foreach (var c in components) DestroyComponent(c, false);
+			foreach (var c in components) c.destroyed = true;
 			if (detach && go.transform.parentRef != null) go.transform.parentRef.children.Remove(go.transform);
 			go.destroyed = true;
 			objects.Remove(go);
 		}
 
-		static void DestroyComponent(Component c)
+		static void DestroyComponent(Component c, bool mark = true)
 		{
 			if (c.destroyed) return;
 			if (c is MonoBehaviour mb)
@@ -315,7 +318,7 @@ namespace UnityEngine
 				if (mb.awoken) InvokeMessage(mb, "OnDestroy");
 				scripts.Remove(mb);
 			}
-			c.destroyed = true;
+			if (mark) c.destroyed = true;
 		}
 
 		// ---- assets and scenes ----
@@ -370,12 +373,7 @@ namespace UnityEngine
 		{
 			FrameCount++;
 			Time.Advance(dt);
-			foreach (var mb in scripts.ToArray())
-			{
-				if (mb.destroyed || mb.started || !mb.awoken || !mb.isActiveAndEnabled) continue;
-				mb.started = true;
-				InvokeMessage(mb, "Start");
-			}
+			StartPending();
 			foreach (var mb in scripts.ToArray())
 				if (!mb.destroyed && mb.started && mb.isActiveAndEnabled) InvokeMessage(mb, "Update");
 			foreach (var co in coroutines.ToArray())
@@ -388,7 +386,19 @@ namespace UnityEngine
 				if (!mb.destroyed && mb.started && mb.isActiveAndEnabled) InvokeMessage(mb, "LateUpdate");
 			tweenUpdate?.Invoke(Time.deltaTime, Time.unscaledDeltaTime);
 			foreach (var op in asyncOps.ToArray()) op.Tick();
+			// Objects made during the frame start before it ends, as in Unity.
+			StartPending();
 			EndFrame();
+		}
+
+		static void StartPending()
+		{
+			foreach (var mb in scripts.ToArray())
+			{
+				if (mb.destroyed || mb.started || !mb.awoken || !mb.isActiveAndEnabled) continue;
+				mb.started = true;
+				InvokeMessage(mb, "Start");
+			}
 		}
 
 		static void EndFrame()

@@ -1,0 +1,283 @@
+using System;
+using System.IO;
+using System.Linq;
+using AutoLocalization;
+using Host;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+	public class HomeTests
+	{
+		/// <summary>The home scene with its intro played.</summary>
+		static Session Home(string data = null, SystemLanguage language = SystemLanguage.Japanese)
+		{
+			var s = Session.Start(data ?? Play.NewData(), 1, language);
+			s.Run("wait 6");
+			return s;
+		}
+
+		static GameObject Find(string path) => Session.Find(path);
+		static string Text(string path) => Find(path).GetComponent<Text>().text;
+		static float Angle(string path) => Find(path).transform.eulerAngles.z;
+
+		/// <summary>Reads the save file back.</summary>
+		static PlayerSaveData Saved()
+		{
+			PlayerData.LoadFromJson();
+			return PlayerData.psavedata;
+		}
+
+		[Fact]
+		public void RadialMenuOpensAndClosesWithItsIconsUpright()
+		{
+			var s = Home();
+			var ui = Find("Canvas/UI").GetComponent<CanvasGroup>();
+			s.Run("click BtnMenu");
+			Assert.False(ui.blocksRaycasts);
+			s.Run("wait 1");
+			Assert.Equal(new[] { 310f, 270f, 230f }, new[] { "Option", "Help", "AppInfo" }.Select(n => (float)Math.Round(Angle("HomeMenu/" + n))));
+			Assert.True(ui.blocksRaycasts);
+			Assert.InRange(Angle("Help/BtnHelp"), 0f, 15f);
+			s.Run("click BtnMenu");
+			s.Run("wait 1.1");
+			Assert.Equal(15f, (float)Math.Round(Angle("HomeMenu/AppInfo")));
+			Assert.True(ui.blocksRaycasts);
+			Play.NoErrors();
+		}
+
+		[Fact]
+		public void OptionsSetVolumesHelpAndResetThenSaveOnClose()
+		{
+			var s = Home();
+			s.Run("click BtnOption");
+			s.Run("set SliderBGM 0.3");
+			s.Run("set SliderSE 0.5");
+			Assert.Equal((0.3f, 0.5f), (SoundManager.Instance.BGM, SoundManager.Instance.SE));
+			AudioSource.Played.Clear();
+			s.Run("click SliderSE");
+			Assert.Equal(new[] { "SE_Shoot" }, AudioSource.Played);
+			Assert.Contains("BtnHelp/Label: \"オフ\"", s.Run("click PanelOption/BtnHelp"));
+			Assert.False(PlayerData.psavedata.IsHelpMessage);
+			PlayerData.psavedata.PLastStageData.Clear();
+			s.Run("click BtnReset");
+			s.Run("click BtnNo");
+			s.Run("wait 0.5");
+			Assert.Empty(PlayerData.psavedata.PLastStageData);
+			s.Run("click BtnReset");
+			s.Run("click BtnYes");
+			Assert.Contains("\"リセットできました\"", s.Run("wait 0.5"));
+			Assert.Equal(12, PlayerData.psavedata.PLastStageData.Count);
+			s.Run("click BtnOk");
+			s.Run("click PanelOption/BtnClose");
+			s.Run("wait 0.5");
+			Assert.Equal((0.3, 0.5, false), (Math.Round(Saved().VolumeBGM, 2), Saved().VolumeSE, Saved().IsHelpMessage));
+			Play.NoErrors();
+		}
+
+		[Fact]
+		public void LanguageTogglesSwitchTheLanguageAndPochaTexts()
+		{
+			var s = Home();
+			var pocha = GlobalDB.pochadbdatas[0];
+			s.Run("click BtnOption");
+			s.Run("click BtnLang");
+			s.Run("click ToggleEnglish");
+			Assert.Equal(AvailableLanguage.English, LocalizationData.Entity.CurrentLanguage);
+			Assert.Equal((pocha.Name_en, pocha.Description_en), (GlobalDB.GetLocalizePochaName(pocha), GlobalDB.GetLocalizePochaDescription(pocha)));
+			s.Run("click ToggleJapanese");
+			Assert.Equal(AvailableLanguage.Japanese, LocalizationData.Entity.CurrentLanguage);
+			Assert.Equal((pocha.Name_jp, pocha.Description_jp), (GlobalDB.GetLocalizePochaName(pocha), GlobalDB.GetLocalizePochaDescription(pocha)));
+			s.Run("click PanelLang/BtnClose");
+			s.Run("wait 0.5");
+			Assert.Equal("Japanese", Text("BtnLang/Label"));
+			Play.NoErrors();
+		}
+
+		[Fact]
+		public void HelpPagesStepForwardAndBackThenClose()
+		{
+			var s = Home();
+			s.Run("click Help/BtnHelp");
+			Assert.Equal(("1/4", "基本ルール"), (Text("textPangeNo"), Text("textTitle")));
+			Assert.False(Find("BtnBack").activeSelf);
+			s.Run("click BtnNext");
+			s.Run("click BtnNext");
+			s.Run("click BtnNext");
+			Assert.Equal(("4/4", "パーティータイムとは？"), (Text("textPangeNo"), Text("textTitle")));
+			Assert.False(Find("BtnNext").activeSelf);
+			s.Run("click BtnBack");
+			Assert.Equal("3/4", Text("textPangeNo"));
+			Assert.Contains("(gone) Canvas/PanelHelp(Clone)/textTitle", s.Run("click PanelHelp/BtnClose") + s.Run("wait 0.5"));
+			Play.NoErrors();
+		}
+
+		[Fact]
+		public void AppInfoShowsTheVersionLegalPagesAndLinks()
+		{
+			var s = Home();
+			Assert.Contains("textAppVersion: \"Ver" + Application.version + "\"", s.Run("click BtnAppInfo"));
+			foreach (var page in new[] { "Terms", "Privacy", "Credit", "Commercial" })
+			{
+				Assert.Contains("PanelAppInfo" + page + "(Clone)/BtnClose", s.Run("click Btn" + page));
+				Assert.Contains("(gone) Canvas/PanelAppInfo" + page, s.Run("click PanelAppInfo" + page + "/BtnClose") + s.Run("wait 0.5"));
+			}
+			Assert.Contains("OpenURL: mailto:support@company.example?subject=", s.Run("click BtnMailer"));
+			Assert.Contains("OpenURL: http://img.au-market.com/mapi/policy/8353500000008", s.Run("click BtnPrivacyAu"));
+			s.Run("click PanelAppInfo/BtnClose");
+			s.Run("wait 0.5");
+			Assert.Contains("PanelAppInfo(Clone)/textAppVersion", s.Run("click BtnDataTransfer"));
+			Assert.False(Find("Canvas/UI").GetComponent<CanvasGroup>().blocksRaycasts);
+			Play.NoErrors();
+		}
+
+		[Fact]
+		public void TappingAHomeCharacterMakesItHopWithASound()
+		{
+			var s = Home();
+			AudioSource.Played.Clear();
+			s.Run("click Chara2");
+			s.Run("click Chara2");
+			s.Run("wait 0.1");
+			Assert.True(Find("Chara2").transform.localPosition.y > 10);
+			Assert.Equal(new[] { "SE_MenuButton" }, AudioSource.Played);
+			s.Run("wait 0.5");
+			Assert.Equal(0f, Find("Chara2").transform.localPosition.y, 3);
+			Play.NoErrors();
+		}
+
+		[Fact]
+		public void AReserveGiftKeyIsRecordedOnce()
+		{
+			var data = Play.NewData();
+			for (int visit = 0; visit < 2; visit++)
+			{
+				var s = Session.Start(data, 1);
+				CustomUrlSchemeAndroid.LaunchedUrlQuery = GlobalDB.RESERVE_GIFT_3000;
+				var shown = s.Run("wait 6");
+				Assert.Equal(visit == 0, shown.Contains("Message: \"予約特典が\\n反映されました\""));
+				Assert.True(Saved().UsedExItemID.ContainsKey(GlobalDB.RESERVE_GIFT_3000));
+			}
+			Play.NoErrors();
+		}
+
+		[Fact]
+		public void APendingDataTransferShowsAndSkipsTheGiftCheck()
+		{
+			var s = Session.Start(Play.NewData(), 1);
+			PlayerPrefs.SetInt("DataTransform", 1);
+			CustomUrlSchemeAndroid.LaunchedUrlQuery = GlobalDB.RESERVE_GIFT_5000;
+			var shown = s.Run("wait 6");
+			Assert.Contains("PanelDataTransfer/Message", shown);
+			Assert.DoesNotContain("予約特典", shown);
+			Assert.Equal(0, PlayerPrefs.GetInt("DataTransform"));
+			Assert.Contains("(gone) Canvas/DataTransfer/PanelDataTransfer/Message", s.Run("click PanelDataTransfer/BtnClose"));
+			Play.NoErrors();
+		}
+
+		[Fact]
+		public void LoadingPanelWaitsForTheLicenceAndDownloadsTheBundle()
+		{
+			var s = Home();
+			s.Run("open Home/Loading Canvas");
+			s.Run("send Loading StartCheckLicense");
+			s.Run("wait 10");
+			Assert.Equal("ライセンス認証中", Text("Loading/Message"));
+			Assert.False(PlayerData.IsAuLicense);
+			s.Run("open Home/Loading Canvas");
+			Assert.Contains("ダウンロード中\\n25%", s.Run("send Loading StartDownload"));
+			var loading = Find("Loading");
+			s.Run("wait 0.2");
+			Assert.Equal("チェック完了", loading.GetComponentInChildren<Text>().text);
+			s.Run("wait 1.3");
+			Assert.True(loading == null);
+			Play.NoErrors();
+		}
+
+		[Fact]
+		public void NcmbSignUpLogInStoreAndLogOut()
+		{
+			var data = Play.NewData();
+			var s = Home(data);
+			s.Run("open Home/Loading Canvas");
+			Assert.Contains("新規登録に成功\nログインに成功！", s.Run("send Loading Signin"));
+			var id = Saved().NcmbAccountData["ID"];
+			Assert.Equal(id, NCMB.NCMBUser.CurrentUser.UserName);
+			s.Run("open Home/Loading Canvas");
+			Assert.Contains("新規登録に失敗: The user name '" + id + "' is already taken.", s.Run("send Loading Signin"));
+			Assert.Contains("保存成功", s.Run("send Loading StoreObject"));
+			Assert.Contains("\"SaveData\":\"{\\u0022IsDataInitialize", File.ReadAllText(Path.Combine(data, "ncmb.json")));
+			Assert.Contains("ログアウトに成功", s.Run("send Loading Logout_user"));
+			Assert.Null(NCMB.NCMBUser.CurrentUser);
+			Assert.Contains("Loginsignin", Assert.Single(Engine.Errors));
+			Assert.Contains("ログインに成功！", s.Run("send Loading Login"));
+			Assert.Equal(id, NCMB.NCMBUser.CurrentUser.UserName);
+		}
+
+		[Fact]
+		public void HomeButtonAsksThenReturnsHomeWithoutTheIntro()
+		{
+			var s = Play.Game();
+			s.Run("click BtnHome");
+			s.Run("click BtnNo");
+			s.Run("wait 0.5");
+			Assert.Equal(Scenes.Main, Engine.ActiveScene);
+			PlayerData.psavedata.Coin = 55;
+			Assert.Contains("SelectMessage(Clone)/Message: \"ホームに戻りますか？\"", s.Run("click BtnHome"));
+			s.Run("click BtnYes");
+			s.Run("wait 0.5");
+			Assert.Equal(Scenes.Home, Engine.ActiveScene);
+			Assert.Equal(560f, Find("Main Camera").GetComponent<Camera>().orthographicSize);
+			Assert.True(Find("Canvas/UI").GetComponent<CanvasGroup>().blocksRaycasts);
+			Assert.True(SoundManager.Instance.IsPlaying(AudioKey.BGM_Normal));
+			Assert.Equal(55, Saved().Coin);
+			Play.NoErrors();
+		}
+
+		[Fact]
+		public void SmallPartsOnAnEnglishSystem()
+		{
+			var console = Console.Out;
+			var printed = new StringWriter();
+			Console.SetOut(printed);
+			Session s;
+			try { s = Home(null, SystemLanguage.English); }
+			finally { Console.SetOut(console); }
+			Assert.Contains("Partytrack: session start", printed.ToString());
+			Assert.Equal((30, 1, true, false), (Application.targetFrameRate, QualitySettings.vSyncCount, Screen.autorotateToPortrait, Screen.autorotateToLandscapeLeft));
+			Assert.Equal(("Start", "Options"), (Text("BtnStart/Label"), Text("BtnOption/Label")));
+			AudioSource.Played.Clear();
+			s.Run("click BtnMenu");
+			Assert.Equal(new[] { "SE_MenuButton" }, AudioSource.Played);
+			Assert.Contains("GreeAdsReward: app info site 0000", s.Run("send GreeAdsRewardManager SendID"));
+			Assert.Contains("GreeAdsReward: action for campaign campaign", s.Run("send GreeAdsRewardManager SendCV"));
+			Play.NoErrors();
+		}
+
+		[Fact]
+		public void DebugMenuWritesTheChosenSaveAfterAYes()
+		{
+			var s = Home();
+			s.Run("click BtnDebug");
+			s.Run("click ToggleForceEvent");
+			Assert.True(DebugPanel.IsDebugForceEvent);
+			foreach (var (button, level, coins) in new[] { ("BtnAllOpenData", GlobalDB.levelListData.Length, 100000), ("BtnV1OpenData", 100, 100), ("BtnInitData", 0, 100) })
+			{
+				s.Run("click " + button);
+				s.Run("click BtnNo");
+				s.Run("wait 0.5");
+				Assert.NotEqual(level, Saved().PlayerLevel);
+				s.Run("click " + button);
+				s.Run("click BtnYes");
+				s.Run("wait 0.5");
+				Assert.Equal((level, coins), (Saved().PlayerLevel, Saved().Coin));
+			}
+			s.Run("click PanelDebug/BtnClose");
+			s.Run("wait 0.5");
+			Assert.True(Find("Canvas/UI").GetComponent<CanvasGroup>().blocksRaycasts);
+			Play.NoErrors();
+		}
+	}
+}
