@@ -88,6 +88,7 @@ namespace Host
 					Engine.Step();
 					return clicked ? null : "not clickable: " + Arg(1);
 				case "send":
+					if (Arg(2) == "CallBackAuLicense") return "refused: only the au SDK gives the licence";
 					Send(Find(Arg(1)), Arg(2), words.Skip(3).ToArray());
 					Engine.Step();
 					return null;
@@ -113,6 +114,7 @@ namespace Host
 				case "enter":
 					var other = Find(Arg(2)).GetComponent<Collider>();
 					if (Find(Arg(1)).GetComponent<Collider>()?.enabled == false) return "collider off: " + Arg(1);
+					if (other == null || !other.enabled) return "collider off: " + Arg(2);
 					Find(Arg(1)).SendMessage("OnTriggerEnter", other);
 					Engine.Step();
 					return null;
@@ -175,11 +177,12 @@ namespace Host
 		{
 			foreach (var c in go.GetComponents<MonoBehaviour>())
 			{
-				var m = c.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)
+				var m = c.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public)
 					.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
 				if (m == null) continue;
 				var values = m.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
-				m.Invoke(c, values);
+				try { m.Invoke(c, values); }
+				catch (System.Reflection.TargetInvocationException e) { throw e.InnerException; }
 				return;
 			}
 			throw new ArgumentException("no method " + method + " on " + go.name);

@@ -183,6 +183,7 @@ namespace Tests
 			var s = Home();
 			s.Run("open Home/Loading Canvas");
 			s.Run("send Loading StartCheckLicense");
+			Assert.Contains("refused: only the au SDK gives the licence", s.Run("send PlayerData CallBackAuLicense"));
 			s.Run("wait 10");
 			Assert.Equal("ライセンス認証中", Text("Loading/Message"));
 			Assert.False(PlayerData.IsAuLicense);
