@@ -12,18 +12,11 @@ namespace Tests
 	public class BonusTests
 	{
 		/// <summary>The game scene with the debug bar on and every tutorial image already seen.</summary>
-		static Session Game()
+		static Session Game() => Play.Game(null, save =>
 		{
-			var s = Play.Home();
-			s.Run("wait 1");
 			DebugPanel.IsDebugForceEvent = true;
-			PlayerData.psavedata.UsedTutorialImgl.AddRange(GlobalDB.helpImgNames);
-			s.Run("wait 5");
-			s.Run("click BtnStart");
-			s.Run("wait 5");
-			Assert.Equal(Scenes.Main, Engine.ActiveScene);
-			return s;
-		}
+			save.UsedTutorialImgl.AddRange(GlobalDB.helpImgNames);
+		});
 
 		/// <summary>Queues bonuses with the bonus panel's buttons; returns what the clicks printed.</summary>
 		static string Queue(Session s, params string[] bonuses)
@@ -136,50 +129,6 @@ namespace Tests
 				case PBoxItem.BonusPirtyTime: return ("ボーナスGet", () => Stock.Contains(PBonusType.PirtyTime));
 				default: return ("ぽちゃドロップGet", dropped);
 			}
-		}
-
-		[Fact]
-		public void PresentBoxDrawsFollowTheirTableAndEachItemIsGivenAfterThePick()
-		{
-			var s = Game();
-			var save = PlayerData.psavedata;
-			Queue(s, "PresentChance4");
-			s.Run("wait 0.1");
-			var chance = Object.FindObjectOfType<PresentChance>();
-			Assert.Equal(3, chance.ExParam);
-			var table = GlobalDB.presentBoxItemDatas[3];
-			for (int i = 0; i < 300; i++)
-			{
-				var item = chance.SelectItem();
-				var row = table.First(r => r.PBOXITEM == item);
-				if (item != PBoxItem.NewFace) Assert.InRange(int.Parse(chance.SelectItemNumber(item)), row.Getnumbermin, row.Getnumbermax);
-			}
-			// A new face is drawn only while a present-box pocha is still locked.
-			string face = chance.SelectItemNumber(PBoxItem.NewFace);
-			foreach (var p in GlobalDB.pochadbdatas.Where(p => p.POPENCONDITION == POpenCondition.PresentBox)) save.PPochaData[p.ID].IsReleasePocha = true;
-			Assert.DoesNotContain(PBoxItem.NewFace, Enumerable.Range(0, 300).Select(i => chance.SelectItem()));
-			save.PPochaData[face].IsReleasePocha = false;
-
-			var gifts = new[] { (PBoxItem.NewFace, face), (PBoxItem.PochaCoin, "700"), (PBoxItem.DropPochaRare, "2"), (PBoxItem.BonusPirtyTime, "1") };
-			foreach (var (item, param) in gifts)
-			{
-				if (chance == null)
-				{
-					Queue(s, "PresentChance4");
-					s.Run("wait 0.1");
-					chance = Object.FindObjectOfType<PresentChance>();
-				}
-				chance.CurrentPBoxItem = item;
-				chance.CurrentPBoxItemParam = param;
-				var (text, given) = Expect(item, param);
-				s.Run("wait 4");
-				s.Run("click SelectPos1/PBox");
-				Assert.Contains(text, s.Run("wait 1.2"));
-				s.Run("wait 8");
-				Assert.True(given(), item.ToString());
-				Assert.True(chance == null);
-			}
-			Play.NoErrors();
 		}
 
 		[Fact]

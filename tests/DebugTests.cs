@@ -9,24 +9,8 @@ namespace Tests
 	/// <summary>The in-game debug bar (job E2).</summary>
 	public class DebugTests
 	{
-		/// <summary>The game scene, with the force-event toggle switched on in the home debug menu first when asked.</summary>
-		static Session Game(bool forceEvent)
-		{
-			var s = Play.Home();
-			s.Run("wait 6");
-			if (forceEvent)
-			{
-				s.Run("click BtnDebug");
-				s.Run("set ToggleForceEvent on");
-				s.Run("click PanelDebug/BtnClose");
-				s.Run("wait 1");
-			}
-			s.Run("click BtnStart");
-			s.Run("wait 5");
-			if (GameObject.Find("PanelTutorial(Clone)") != null) s.Run("click PanelTutorial/BtnClose");
-			s.Run("wait 0.5");
-			return s;
-		}
+		/// <summary>The game scene, with the force-event flag of the home debug menu set as asked.</summary>
+		static Session Game(bool forceEvent) => Play.Game(null, save => DebugPanel.IsDebugForceEvent = forceEvent);
 
 		static string TextOf(string path) => Session.Find(path).GetComponent<Text>().text;
 		static int Pochas => Session.Find("PochaGroups").GetComponentsInChildren<Pocha>().Length;
@@ -38,7 +22,6 @@ namespace Tests
 			Assert.DoesNotContain(Engine.AllSceneObjects(), g => g.name == "MainDebugUI");
 			Play.NoErrors();
 			Game(true);
-			Assert.True(DebugPanel.IsDebugForceEvent);
 			Assert.Equal("オート:OFF", TextOf("MainDebugUI/BtnAuto/Text"));
 			Assert.Equal("0/10\n0", TextOf("MainDebugUI/DebugEXP"));
 			Play.NoErrors();

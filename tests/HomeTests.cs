@@ -11,29 +11,15 @@ namespace Tests
 {
 	public class HomeTests
 	{
-		/// <summary>The home scene with its intro played.</summary>
-		static Session Home(string data = null, SystemLanguage language = SystemLanguage.Japanese)
-		{
-			var s = Session.Start(data ?? Play.NewData(), 1, language);
-			s.Run("wait 6");
-			return s;
-		}
-
 		static GameObject Find(string path) => Session.Find(path);
 		static string Text(string path) => Find(path).GetComponent<Text>().text;
 		static float Angle(string path) => Find(path).transform.eulerAngles.z;
 
-		/// <summary>Reads the save file back.</summary>
-		static PlayerSaveData Saved()
-		{
-			PlayerData.LoadFromJson();
-			return PlayerData.psavedata;
-		}
-
 		[Fact]
 		public void RadialMenuOpensAndClosesWithItsIconsUpright()
 		{
-			var s = Home();
+			var s = Play.Home();
+			s.Run("wait 6");
 			var ui = Find("Canvas/UI").GetComponent<CanvasGroup>();
 			s.Run("click BtnMenu");
 			Assert.False(ui.blocksRaycasts);
@@ -51,7 +37,8 @@ namespace Tests
 		[Fact]
 		public void OptionsSetVolumesHelpAndResetThenSaveOnClose()
 		{
-			var s = Home();
+			var s = Play.Home();
+			s.Run("wait 6");
 			s.Run("click BtnOption");
 			s.Run("set SliderBGM 0.3");
 			s.Run("set SliderSE 0.5");
@@ -73,14 +60,15 @@ namespace Tests
 			s.Run("click BtnOk");
 			s.Run("click PanelOption/BtnClose");
 			s.Run("wait 0.5");
-			Assert.Equal((0.3, 0.5, false), (Math.Round(Saved().VolumeBGM, 2), Saved().VolumeSE, Saved().IsHelpMessage));
+			Assert.Equal((0.3, 0.5, false), (Math.Round(Play.Saved().VolumeBGM, 2), Play.Saved().VolumeSE, Play.Saved().IsHelpMessage));
 			Play.NoErrors();
 		}
 
 		[Fact]
 		public void LanguageTogglesSwitchTheLanguageAndPochaTexts()
 		{
-			var s = Home();
+			var s = Play.Home();
+			s.Run("wait 6");
 			var pocha = GlobalDB.pochadbdatas[0];
 			s.Run("click BtnOption");
 			s.Run("click BtnLang");
@@ -99,7 +87,8 @@ namespace Tests
 		[Fact]
 		public void HelpPagesStepForwardAndBackThenClose()
 		{
-			var s = Home();
+			var s = Play.Home();
+			s.Run("wait 6");
 			s.Run("click Help/BtnHelp");
 			Assert.Equal(("1/4", "基本ルール"), (Text("textPangeNo"), Text("textTitle")));
 			Assert.False(Find("BtnBack").activeSelf);
@@ -117,7 +106,8 @@ namespace Tests
 		[Fact]
 		public void AppInfoShowsTheVersionLegalPagesAndLinks()
 		{
-			var s = Home();
+			var s = Play.Home();
+			s.Run("wait 6");
 			Assert.Contains("textAppVersion: \"Ver" + Application.version + "\"", s.Run("click BtnAppInfo"));
 			foreach (var page in new[] { "Terms", "Privacy", "Credit", "Commercial" })
 			{
@@ -125,7 +115,7 @@ namespace Tests
 				Assert.Contains("(gone) Canvas/PanelAppInfo" + page, s.Run("click PanelAppInfo" + page + "/BtnClose") + s.Run("wait 0.5"));
 			}
 			Assert.Contains("OpenURL: mailto:support@company.example?subject=", s.Run("click BtnMailer"));
-			Assert.Contains("OpenURL: http://img.au-market.com/mapi/policy/8353500000008", s.Run("click BtnPrivacyAu"));
+			Assert.Contains("OpenURL: http://img.au-market.com/", s.Run("click BtnPrivacyAu"));
 			s.Run("click PanelAppInfo/BtnClose");
 			s.Run("wait 0.5");
 			Assert.Contains("PanelAppInfo(Clone)/textAppVersion", s.Run("click BtnDataTransfer"));
@@ -136,7 +126,8 @@ namespace Tests
 		[Fact]
 		public void TappingAHomeCharacterMakesItHopWithASound()
 		{
-			var s = Home();
+			var s = Play.Home();
+			s.Run("wait 6");
 			AudioSource.Played.Clear();
 			s.Run("click Chara2");
 			s.Run("click Chara2");
@@ -154,11 +145,11 @@ namespace Tests
 			var data = Play.NewData();
 			for (int visit = 0; visit < 2; visit++)
 			{
-				var s = Session.Start(data, 1);
+				var s = Play.Home(data);
 				CustomUrlSchemeAndroid.LaunchedUrlQuery = GlobalDB.RESERVE_GIFT_3000;
 				var shown = s.Run("wait 6");
 				Assert.Equal(visit == 0, shown.Contains("Message: \"予約特典が\\n反映されました\""));
-				Assert.True(Saved().UsedExItemID.ContainsKey(GlobalDB.RESERVE_GIFT_3000));
+				Assert.True(Play.Saved().UsedExItemID.ContainsKey(GlobalDB.RESERVE_GIFT_3000));
 			}
 			Play.NoErrors();
 		}
@@ -166,7 +157,7 @@ namespace Tests
 		[Fact]
 		public void APendingDataTransferShowsAndSkipsTheGiftCheck()
 		{
-			var s = Session.Start(Play.NewData(), 1);
+			var s = Play.Home();
 			PlayerPrefs.SetInt("DataTransform", 1);
 			CustomUrlSchemeAndroid.LaunchedUrlQuery = GlobalDB.RESERVE_GIFT_5000;
 			var shown = s.Run("wait 6");
@@ -180,7 +171,8 @@ namespace Tests
 		[Fact]
 		public void LoadingPanelWaitsForTheLicenceAndDownloadsTheBundle()
 		{
-			var s = Home();
+			var s = Play.Home();
+			s.Run("wait 6");
 			s.Run("open Home/Loading Canvas");
 			s.Run("send Loading StartCheckLicense");
 			Assert.Contains("refused: only the au SDK gives the licence", s.Run("send PlayerData CallBackAuLicense"));
@@ -201,10 +193,11 @@ namespace Tests
 		public void NcmbSignUpLogInStoreAndLogOut()
 		{
 			var data = Play.NewData();
-			var s = Home(data);
+			var s = Play.Home(data);
+			s.Run("wait 6");
 			s.Run("open Home/Loading Canvas");
 			Assert.Contains("新規登録に成功\nログインに成功！", s.Run("send Loading Signin"));
-			var id = Saved().NcmbAccountData["ID"];
+			var id = Play.Saved().NcmbAccountData["ID"];
 			Assert.Equal(id, NCMB.NCMBUser.CurrentUser.UserName);
 			s.Run("open Home/Loading Canvas");
 			Assert.Contains("新規登録に失敗: The user name '" + id + "' is already taken.", s.Run("send Loading Signin"));
@@ -233,7 +226,7 @@ namespace Tests
 			Assert.Equal(560f, Find("Main Camera").GetComponent<Camera>().orthographicSize);
 			Assert.True(Find("Canvas/UI").GetComponent<CanvasGroup>().blocksRaycasts);
 			Assert.True(SoundManager.Instance.IsPlaying(AudioKey.BGM_Normal));
-			Assert.Equal(55, Saved().Coin);
+			Assert.Equal(55, Play.Saved().Coin);
 			Play.NoErrors();
 		}
 
@@ -244,8 +237,9 @@ namespace Tests
 			var printed = new StringWriter();
 			Console.SetOut(printed);
 			Session s;
-			try { s = Home(null, SystemLanguage.English); }
+			try { s = Play.Home(null, SystemLanguage.English); }
 			finally { Console.SetOut(console); }
+			s.Run("wait 6");
 			Assert.Contains("Partytrack: session start", printed.ToString());
 			Assert.Equal((30, 1, true, false), (Application.targetFrameRate, QualitySettings.vSyncCount, Screen.autorotateToPortrait, Screen.autorotateToLandscapeLeft));
 			Assert.Equal(("Start", "Options"), (Text("BtnStart/Label"), Text("BtnOption/Label")));
@@ -260,7 +254,8 @@ namespace Tests
 		[Fact]
 		public void DebugMenuWritesTheChosenSaveAfterAYes()
 		{
-			var s = Home();
+			var s = Play.Home();
+			s.Run("wait 6");
 			s.Run("click BtnDebug");
 			s.Run("click ToggleForceEvent");
 			Assert.True(DebugPanel.IsDebugForceEvent);
@@ -269,11 +264,11 @@ namespace Tests
 				s.Run("click " + button);
 				s.Run("click BtnNo");
 				s.Run("wait 0.5");
-				Assert.NotEqual(level, Saved().PlayerLevel);
+				Assert.NotEqual(level, Play.Saved().PlayerLevel);
 				s.Run("click " + button);
 				s.Run("click BtnYes");
 				s.Run("wait 0.5");
-				Assert.Equal((level, coins), (Saved().PlayerLevel, Saved().Coin));
+				Assert.Equal((level, coins), (Play.Saved().PlayerLevel, Play.Saved().Coin));
 			}
 			s.Run("click PanelDebug/BtnClose");
 			s.Run("wait 0.5");

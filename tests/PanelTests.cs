@@ -11,23 +11,10 @@ namespace Tests
 {
 	public class PanelTests
 	{
-		/// <summary>The game scene, its first tutorial closed; edit changes the save before Start is pressed.</summary>
-		static Session Game(Action<PlayerSaveData> edit = null)
-		{
-			var s = Play.Home();
-			s.Run("wait 6");
-			edit?.Invoke(PlayerData.psavedata);
-			s.Run("click BtnStart");
-			s.Run("wait 5");
-			s.Run("click PanelTutorial/BtnClose");
-			s.Run("wait 1");
-			return s;
-		}
-
 		/// <summary>Opens a sub panel from the top menu, as a player does.</summary>
 		static Session Open(string panel, Action<PlayerSaveData> edit = null)
 		{
-			var s = Game(edit);
+			var s = Play.Game(null, edit);
 			s.Run("click BtnMenu");
 			s.Run("wait 1");
 			s.Run("click Btn" + panel);
@@ -40,11 +27,6 @@ namespace Tests
 		static bool Shown(string path) => Find(path).activeInHierarchy;
 		static string[] Items<T>(string list, Func<T, string> key) => Find(list).GetComponentsInChildren<T>().Select(key).ToArray();
 		static string[] Ids(params int[] n) => n.Select(i => "ID_POCHA_" + i.ToString("D4")).ToArray();
-		static PlayerSaveData Saved()
-		{
-			PlayerData.LoadFromJson();
-			return PlayerData.psavedata;
-		}
 
 		/// <summary>Answers the message box that asks first, then the one that says how it went.</summary>
 		static string Confirm(Session s, string button, string answer = "BtnYes")
@@ -139,7 +121,7 @@ namespace Tests
 			s.Run("wait 1.5");
 			Assert.Empty(PlayerData.DropStockList);
 			Assert.True(Shown("PochaGroups/ID_POCHA_0008"));
-			var saved = Saved();
+			var saved = Play.Saved();
 			Assert.Equal(70, saved.Coin);
 			Assert.True(saved.PPochaData["ID_POCHA_0008"].IsReleasePocha && saved.IsPTSelectUnLock);
 			Play.NoErrors();
@@ -178,7 +160,7 @@ namespace Tests
 			s.Run("click BtnBack");
 			s.Run("wait 1.5");
 			Assert.Equal("ID_POCHA_0006", Find("PochaStock/Normal2").GetComponent<Image>().sprite.name);
-			Assert.Equal(Ids(1, 6, 3, 4), Saved().PPochasPirtys[0].NormalPochas);
+			Assert.Equal(Ids(1, 6, 3, 4), Play.Saved().PPochasPirtys[0].NormalPochas);
 			Play.NoErrors();
 		}
 
@@ -235,7 +217,7 @@ namespace Tests
 			s.Run("click ItemShop/BtnClose");
 			s.Run("wait 0.5");
 			Assert.Equal("7", Text("textMyCandy"));
-			Assert.Equal((500, 5, "00:10:00"), (Saved().Coin, PlayerData.psavedata.MagicalCandy, PlayerData.psavedata.LastBoostTime));
+			Assert.Equal((500, 5, "00:10:00"), (Play.Saved().Coin, PlayerData.psavedata.MagicalCandy, PlayerData.psavedata.LastBoostTime));
 			Play.NoErrors();
 		}
 
@@ -258,7 +240,7 @@ namespace Tests
 		[Fact]
 		public void ScreenshotIsShownWithTimeStoppedSharedSavedAndDeletedOnClose()
 		{
-			var s = Game();
+			var s = Play.Game();
 			Assert.Contains("Screenshot: ", s.Run("click BtnSS"));
 			Assert.Equal(0f, Time.timeScale);
 			Assert.False(Find("GameManager").GetComponent<GameManager>().IsTouchable);

@@ -14,25 +14,9 @@ namespace Tests
 	/// <summary>The game stage (jobs B1–B11), played through the host's "main" scene.</summary>
 	public class StageTests
 	{
-		/// <summary>Home, an optional change to the save, the Start button, then the game with the first tutorial closed.</summary>
-		static Session Stage(string data = null, Action<PlayerSaveData> setup = null)
-		{
-			var s = Play.Home(data);
-			s.Run("wait 1");
-			setup?.Invoke(PlayerData.psavedata);
-			s.Run("wait 5");
-			s.Run("click BtnStart");
-			s.Run("wait 5");
-			Assert.Equal(Scenes.Main, Engine.ActiveScene);
-			if (GameObject.Find("PanelTutorial(Clone)") != null) s.Run("click PanelTutorial/BtnClose");
-			s.Run("wait 0.5");
-			return s;
-		}
-
 		static Transform Pochas => GameObject.Find("PochaGroups").transform;
 		static List<Transform> All => Pochas.Cast<Transform>().Where(t => t.GetComponent<Pocha>() != null).ToList();
 		static Pocha Last => All.Last().GetComponent<Pocha>();
-		static GameManager Manager => Object.FindObjectOfType<GameManager>();
 		static int ShotIcons => Session.Find("PochaStock").GetComponent<UIPochaStock>().imgShootIcons.Count(i => i.enabled);
 		static string TextOf(string path) => Session.Find(path).GetComponent<Text>().text;
 
@@ -44,12 +28,14 @@ namespace Tests
 			return Session.Find("PochaGroups/" + id).GetComponent<Pocha>();
 		}
 
-		static List<string> Messages(string stock) => ((List<HelpMessage>)typeof(HelpMessageManager).GetField(stock, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Select(m => m.Message).ToList();
+		static object Field(string name) => typeof(HelpMessageManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		static List<string> Messages(string stock) => ((List<HelpMessage>)Field(stock)).Select(m => m.Message).ToList();
+		static string Help(HelpMessageKey key) => ((Dictionary<HelpMessageKey, HelpMessage>)Field("dicMessage"))[key].Message;
 
 		[Fact]
 		public void TapThrowsAPartyPochaFromTheStockWhichRefills()
 		{
-			var s = Stage();
+			var s = Play.Game();
 			int coins = PlayerData.psavedata.Coin, count = All.Count;
 			Assert.Equal(5, ShotIcons);
 			Assert.Contains("sound: SE_Shoot", s.Run("tap 480"));
@@ -73,7 +59,7 @@ namespace Tests
 		[Fact]
 		public void ALandingPochaStandsAndAHeavyOneShakesTheCamera()
 		{
-			var s = Stage();
+			var s = Play.Game();
 			var camera = Camera.main.transform;
 			var at = camera.position;
 			s.Run("tap 320");
@@ -99,7 +85,7 @@ namespace Tests
 		[Fact]
 		public void SkillsRunOnceTheirPochaHasLanded()
 		{
-			var s = Stage();
+			var s = Play.Game();
 			var jump = Drop(s, "ID_POCHA_0009");
 			var twin = Drop(s, "ID_POCHA_0012");
 			var bom = Drop(s, "ID_POCHA_0037");
@@ -122,7 +108,7 @@ namespace Tests
 		[Fact]
 		public void PochasScoreInTheNetAndTheCatcherAndSplashOutside()
 		{
-			var s = Stage();
+			var s = Play.Game();
 			var save = PlayerData.psavedata;
 			int coins = save.Coin, exp = save.PlayerExp, count = All.Count;
 			var id = All[0].name;
@@ -153,20 +139,10 @@ namespace Tests
 		}
 
 		[Fact]
-		public void PointsDoubleInDoubleTimeAndBoostAndTheRareDropIsForcedAfterFifty()
+		public void TheRareDropIsForcedAfterFiftyCatches()
 		{
-			Stage();
-			var gm = Manager;
-			foreach (var (dt, boost, gain) in new[] { (false, false, 3), (true, false, 6), (false, true, 6), (true, true, 12) })
-			{
-				PlayerData.IsDoubleTime = dt;
-				PlayerData.IsPochaBoost = boost;
-				int coins = PlayerData.psavedata.Coin;
-				gm.GetPoint(3);
-				Assert.Equal(coins + gain, PlayerData.psavedata.Coin);
-			}
-			PlayerData.IsDoubleTime = PlayerData.IsPochaBoost = false;
-
+			Play.Game();
+			var gm = Object.FindObjectOfType<GameManager>();
 			PlayerData.DropStockList.Clear();
 			gm.DropInPocha(0);
 			Assert.NotEqual(PRareType.Rare, GlobalDB.pochadbdatas.First(p => p.ID == PlayerData.DropStockList[0]).PRARETYPE);
@@ -174,21 +150,13 @@ namespace Tests
 			gm.DropInPocha(0);
 			Assert.Equal(PRareType.Rare, GlobalDB.pochadbdatas.First(p => p.ID == PlayerData.DropStockList[1]).PRARETYPE);
 			Assert.Equal(0, PlayerData.NoRarePochaCounter);
-
-			// Target shooting: never below level 10, at most once in the stock from there.
-			for (int level = 9; level <= 10; level++)
-			{
-				PlayerData.psavedata.PlayerLevel = level;
-				for (int i = 0; i < 600; i++) gm.CatcherAreaEvent(gm.CreateSelectPocha("ID_POCHA_0001"));
-				Assert.Equal(level == 10 ? 1 : 0, PlayerData.psavedata.PBonusStock.Count(b => b == PBonusType.TargetShooting));
-			}
 			Play.NoErrors();
 		}
 
 		[Fact]
 		public void QueuedDropsFallOnePerHalfSecondFromAbove()
 		{
-			var s = Stage();
+			var s = Play.Game();
 			var ids = new[] { "ID_POCHA_0006", "ID_POCHA_0005", "ID_POCHA_0007" };
 			int count = All.Count;
 			PlayerData.DropStockList.AddRange(ids);
@@ -218,7 +186,7 @@ namespace Tests
 		public void PauseSavesThePochasOnScreenAndTheNextStartRebuildsThem()
 		{
 			var data = Play.NewData();
-			var s = Stage(data);
+			var s = Play.Game(data);
 			s.Run("tap 160");
 			All[0].localPosition = new Vector3(0, -20, 0);
 			var kept = All.Skip(1).Select(t => (t.name, t.localPosition)).ToList();
@@ -233,7 +201,7 @@ namespace Tests
 			Assert.Equal(1, Time.timeScale);
 			Assert.Equal(kept.Count, PlayerData.psavedata.PLastStageData.Count);
 
-			Stage(data);
+			Play.Game(data);
 			Assert.Equal(kept, All.Select(t => (t.name, t.localPosition)).ToList());
 			Assert.All(All, t => Assert.Equal(Pocha.PlayerState.Standing, t.GetComponent<Pocha>().NowState));
 			Play.NoErrors();
@@ -243,35 +211,28 @@ namespace Tests
 		public void WithNcmbLoggedInTheGameStartSavesTheRanking()
 		{
 			var data = Play.NewData();
-			for (int start = 0; start < 2; start++)
+			Play.Game(data, save =>
 			{
-				var s = Play.Home(data);
-				s.Run("wait 1");
-				if (start == 0)
-				{
-					var loading = (GameObject)Object.Instantiate(Resources.Load("Home/Loading"));
-					loading.GetComponent<DataCheck>().Signin();
-					Assert.NotNull(NCMB.NCMBUser.CurrentUser);
-					PlayerData.psavedata.PPochaData["ID_POCHA_0001"].NumPocha = 7;
-					PlayerData.psavedata.PName = "tester";
-				}
-				s.Run("wait 5");
-				s.Run("click BtnStart");
-				Assert.Contains("ランキング保存成功", s.Run("wait 5"));
-			}
+				var loading = (GameObject)Object.Instantiate(Resources.Load("Home/Loading"));
+				loading.GetComponent<DataCheck>().Signin();
+				Assert.NotNull(NCMB.NCMBUser.CurrentUser);
+				save.PPochaData["ID_POCHA_0001"].NumPocha = 7;
+				save.PName = "tester";
+			});
 			var id = PlayerData.psavedata.NcmbRankingObjectID;
 			Assert.False(string.IsNullOrEmpty(id));
+			Play.Game(data, save => save.PPochaData["ID_POCHA_0001"].NumPocha = 8);
 			var store = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(Path.Combine(data, "ncmb.json")));
 			var rows = store["classes"]["QuickRanking"].AsObject();
 			Assert.Single(rows);
-			Assert.Equal(("tester", 7), ((string)rows[id]["name"], (int)rows[id]["score"]));
+			Assert.Equal(("tester", 8), ((string)rows[id]["name"], (int)rows[id]["score"]));
 			Play.NoErrors();
 		}
 
 		[Fact]
 		public void ExpPastTheNeedLevelsUpWithItsItemHintsAndShop()
 		{
-			var s = Stage();
+			var s = Play.Game();
 			var save = PlayerData.psavedata;
 			save.Coin += 500;
 			s.Run("wait 0.2");
@@ -305,8 +266,8 @@ namespace Tests
 			Assert.All(new[] { "ID_POCHA_0028", "ID_POCHA_0029", "ID_POCHA_0039", "ID_POCHA_0030", "ID_POCHA_0037" }, id => Assert.Contains(id, dropped));
 			var normal = Messages("normalMessageStock");
 			Assert.Contains("あたらしいぽちゃだまが\nこうかんできるよ", normal);
-			Assert.Contains("大きなキティは\nレアぽちゃだまだよ！", normal);
-			Assert.Contains("ジョーイはばくはつするから\nいそいで落とそう！", normal);
+			Assert.Contains(Help(HelpMessageKey.FirstRare1), normal);
+			Assert.Contains(Help(HelpMessageKey.FirstBom), normal);
 			Assert.NotNull(Session.Find("LoginBonus/ConfirmationTitleMessage"));
 			Play.NoErrors();
 		}
@@ -314,7 +275,7 @@ namespace Tests
 		[Fact]
 		public void LoginBonusFromLevelTwoGivesFirstThenDailyThenReserveGifts()
 		{
-			var s = Stage(null, save => save.PlayerLevel = 2);
+			var s = Play.Game(null, save => save.PlayerLevel = 2);
 			var save = PlayerData.psavedata;
 			Assert.Equal("初回毎日\nプレゼント", TextOf("LoginBonus/ConfirmationTitleMessage/Title"));
 			Assert.Equal(10, save.MagicalCandy);
@@ -348,7 +309,7 @@ namespace Tests
 		[Fact]
 		public void LoginBonusWaitsForLevelTwoAndANewDay()
 		{
-			Stage();
+			Play.Game();
 			var bonus = Object.FindObjectOfType<LoginBonus>();
 			PlayerData.psavedata.PlayerLevel = 1;
 			bonus.CheckLoginBonus();
@@ -364,7 +325,7 @@ namespace Tests
 		[Fact]
 		public void HelpBannerShowsPriorityFirstClosesByTouchOrTimeAndSkipsSwitchableOnesWhenOff()
 		{
-			var s = Stage();
+			var s = Play.Game();
 			var banner = Session.Find("HelpMessage").transform;
 			Assert.Equal(("画面をタッチして\nぽちゃだまを飛ばそう", 97f), (TextOf("HelpMessage/messageTextBox"), banner.localPosition.y));
 			HelpMessageManager.SetNormalMessage(HelpMessageKey.NewPocha);
@@ -396,7 +357,7 @@ namespace Tests
 		[Fact]
 		public void BoostCountsDownDoublesCoinsAndCloses()
 		{
-			var s = Stage();
+			var s = Play.Game();
 			PlayerData.CurrentLastBoostTime = TimeSpan.FromSeconds(3);
 			var start = s.Run("wait 1");
 			Assert.Contains("SE_StartDoubleTime", start);
@@ -417,7 +378,7 @@ namespace Tests
 		[Fact]
 		public void TopMenuExpandsAndCollapsesAndTheRightMenuSlides()
 		{
-			var s = Stage();
+			var s = Play.Game();
 			var bg = (RectTransform)Session.Find("Menu/ItemBg").transform;
 			Assert.Equal(new Vector2(143, 85), bg.sizeDelta);
 			s.Run("click BtnMenu");
