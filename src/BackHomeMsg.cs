@@ -33,12 +33,7 @@ public class BackHomeMsg : MonoBehaviour
 		if (!_result) {
 			return;
 		}
-		GameObject gameManagerObj = GameObject.Find("GameManager");
-		if (gameManagerObj != null) {
-			gameManagerObj.GetComponent<GameManager>().SavePlayerData();
-		} else {
-			PlayerData.SaveToJson();
-		}
+		GameObject.Find("GameManager").GetComponent<GameManager>().SavePlayerData();
 		SceneManager.LoadScene(HOME_SCENE);
 	}
 }

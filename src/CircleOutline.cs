@@ -13,7 +13,6 @@ public class CircleOutline : MonoBehaviour
 	/// </summary>
 	public Color M_EffectColor
 	{
-		get { return effectColor; }
 		set { effectColor = value; }
 	}
 }

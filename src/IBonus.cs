@@ -5,18 +5,18 @@ using UnityEngine;
 /// each stage.
 /// </summary>
 public interface IBonus {
-	bool IsStart { get; set; }
-	bool IsPlaying { get; set; }
-	bool IsFinish { get; set; }
+	bool IsStart { get; }
+	bool IsPlaying { get; }
+	bool IsFinish { get; }
 	/// <summary>
 	/// The row's Exparam, e.g. which present-box table a present chance uses.
 	/// </summary>
-	int ExParam { get; set; }
-	PBonusType BonusType { get; set; }
+	int ExParam { set; }
+	PBonusType BonusType { set; }
 	/// <summary>
 	/// The bonus icon shown while the bonus waits or runs, if the row uses one.
 	/// </summary>
-	GameObject BIconObj { get; set; }
+	GameObject BIconObj { set; }
 	void StartBonus();
 	void PlayingBonus();
 	void FinishBonus();

@@ -159,7 +159,7 @@ public class PlayerSaveData
 	//遊び方見た or 良く分からないを押したかどうかのフラグ
 	private		Dictionary<string,bool>					dicTutorial							= 	new Dictionary<string, bool>();
 
-	//NCMBのアカウント情報 キーが 'ID'と'PW'の形で入る
+	//NCMBのアカウント情報 キーが 'id'と'key'の形で入る
 	private		Dictionary<string,string>				ncmbAccountData						=	new Dictionary<string, string>();
 
 	//ランキングを保存する時にNCMBから交付されるオブジェクトID
@@ -246,7 +246,7 @@ public class PlayerSaveData
 		get { return dicTutorial; }
 		set{ dicTutorial = value; }
 	}
-	//NCMBのアカウント情報 キーが 'ID'と'PW'の形で入る
+	//NCMBのアカウント情報 キーが 'id'と'key'の形で入る
 	public Dictionary<string,string> NcmbAccountData{
 		get { return ncmbAccountData; }
 		set { ncmbAccountData = value; }

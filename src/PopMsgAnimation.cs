@@ -43,7 +43,6 @@ public class PopMsgAnimation : MonoBehaviour
 	/// Read when the panel opens or closes, so set it before calling either.
 	/// </summary>
 	public bool IsIgnoreTimeScale {
-		get { return isIgnoreTimeScale; }
 		set { isIgnoreTimeScale = value; }
 	}
 

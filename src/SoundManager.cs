@@ -42,7 +42,6 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 	/// Effect volume, 0 to 1.
 	/// </summary>
 	public float SE {
-		get { return seVolume; }
 		set {
 			seVolume = Mathf.Clamp01(value);
 			OneShotSource.volume = seVolume;
@@ -56,7 +55,6 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 	/// Music volume, 0 to 1.
 	/// </summary>
 	public float BGM {
-		get { return bgmVolume; }
 		set {
 			bgmVolume = Mathf.Clamp01(value);
 			BgmSource.volume = bgmVolume;

@@ -34,15 +34,10 @@ public class StageController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Activates the named child and deactivates the other stage children. An unknown name changes
-	/// nothing.
+	/// Activates the named child and deactivates the other stage children.
 	/// </summary>
 	private void ShowStage(string stageName)
 	{
-		if (this.transform.Find(stageName) == null) {
-			Debug.LogWarning("Stage not found: " + stageName);
-			return;
-		}
 		foreach (Transform child in this.transform) {
 			if (child.name == stageName) {
 				child.gameObject.SetActive(true);

@@ -27,9 +27,9 @@ namespace Tests
 		}
 
 		static List<PBonusType> Stock => PlayerData.psavedata.PBonusStock;
-		static int Icons => Session.Find("BonusStock").transform.childCount;
+		static int Icons => Session.Find("BonusStock").transform.Cast<Transform>().Count();
 		static int Pochas => Session.Find("PochaGroups").GetComponentsInChildren<Pocha>().Length;
-		static GameManager Manager => Object.FindObjectOfType<GameManager>();
+		static GameManager Manager => Play.Find<GameManager>();
 		static bool Shown(string name) => Engine.AllSceneObjects().Any(g => g.name == name + "(Clone)" && g.activeInHierarchy);
 
 		/// <summary>Picks the first box of each box round while the bonus runs; returns whether each picked round was a winning one.</summary>
@@ -40,7 +40,7 @@ namespace Tests
 			for (int i = 0; i < 400 && running(); i++)
 			{
 				s.Run("wait 0.5");
-				var round = Object.FindObjectOfType<PresentBoxManager>();
+				var round = Play.Find<PresentBoxManager>();
 				var box = round?.GetComponentInChildren<PresentBox>();
 				if (box == null || round == picked || !(bool)Build.Get(box, "isInit")) continue;
 				Assert.DoesNotContain("not clickable", s.Run("click " + Session.PathOf(box.gameObject)));
@@ -58,13 +58,13 @@ namespace Tests
 			Queue(s, Enumerable.Repeat("PresentChance1", 6).ToArray());
 			Assert.Equal(6, Stock.Count);
 			Assert.Equal(5, Icons);
-			var head = Object.FindObjectOfType<PresentChance>();
-			Assert.Equal(BonusManager.BonusState.Start, Object.FindObjectOfType<BonusManager>().NowState);
+			var head = Play.Find<PresentChance>();
+			Assert.Equal(BonusManager.BonusState.Start, Play.Find<BonusManager>().NowState);
 			Assert.Single(PickBoxes(s, () => head != null));
 			Assert.Equal(5, Stock.Count);
 			Assert.Equal(5, Icons);
 			s.Run("wait 0.5");
-			Assert.NotNull(Object.FindObjectOfType<PresentChance>());
+			Assert.NotNull(Play.Find<PresentChance>());
 			Play.NoErrors();
 		}
 
@@ -97,7 +97,7 @@ namespace Tests
 			var s = Game();
 			Queue(s, "PresentChance1");
 			s.Run("wait 4");
-			var chance = Object.FindObjectOfType<PresentChance>();
+			var chance = Play.Find<PresentChance>();
 			var (text, given) = Expect(chance.CurrentPBoxItem, chance.CurrentPBoxItemParam);
 			Assert.Equal(3, Session.Find("PlayPresentChance").GetComponentsInChildren<PresentBox>().Length);
 			s.Run("click SelectPos2/PBox");
@@ -136,10 +136,10 @@ namespace Tests
 		{
 			var s = Game();
 			Queue(s, "PirtyTime");
-			var party = Object.FindObjectOfType<PirtyTime>();
+			var party = Play.Find<PirtyTime>();
 			s.Run("wait 3");
-			Assert.True(Session.Find("Stage/Bonus_01").activeSelf);
-			Assert.False(Session.Find("Stage/Normal_01").activeSelf);
+			Assert.True(Session.Find("Stage/Bonus_01").activeInHierarchy);
+			Assert.False(Session.Find("Stage/Normal_01").activeInHierarchy);
 			Assert.False(Manager.IsTouchable);
 			int before = Pochas;
 			var wins = PickBoxes(s, () => party != null);
@@ -147,8 +147,8 @@ namespace Tests
 			Assert.All(wins.Take(wins.Count - 1), Assert.True);
 			Assert.False(wins.Last());
 			Assert.True(Pochas > before + wins.Count - 1);
-			Assert.True(Session.Find("Stage/Normal_01").activeSelf);
-			Assert.False(Session.Find("Stage/Bonus_01").activeSelf);
+			Assert.True(Session.Find("Stage/Normal_01").activeInHierarchy);
+			Assert.False(Session.Find("Stage/Bonus_01").activeInHierarchy);
 			Assert.True(Manager.IsTouchable);
 			Assert.False(PlayerData.IsPirtyTime);
 			Assert.Empty(Stock);
@@ -160,16 +160,16 @@ namespace Tests
 		{
 			var s = Game();
 			Queue(s, "SuperPirtyTime");
-			var party = Object.FindObjectOfType<SuperPirtyTime>();
+			var party = Play.Find<SuperPirtyTime>();
 			s.Run("wait 5");
 			Assert.True(PlayerData.IsDoubleTime && PlayerData.IsPirtyTime);
-			Assert.True(Session.Find("Stage/Bonus_01").activeSelf);
+			Assert.True(Session.Find("Stage/Bonus_01").activeInHierarchy);
 			int before = Pochas;
 			var wins = PickBoxes(s, () => party != null);
 			Assert.False(wins.Last());
 			Assert.True(Pochas > before);
 			Assert.False(PlayerData.IsDoubleTime || PlayerData.IsPirtyTime);
-			Assert.True(Session.Find("Stage/Normal_01").activeSelf);
+			Assert.True(Session.Find("Stage/Normal_01").activeInHierarchy);
 			Assert.False(Shown("DoubleTimeMainEffect"));
 			Play.NoErrors();
 		}
@@ -236,7 +236,7 @@ namespace Tests
 			s.Run("wait 8");
 			Assert.Equal(new[] { PBonusType.PresentMovie }, Stock);
 			Assert.Contains("sound: SE_DropInRare", s.Run("click MovieCharacter"));
-			int target = (int)Build.Get(Object.FindObjectOfType<PresentMovie>(), "targetBonus");
+			int target = (int)Build.Get(Play.Find<PresentMovie>(), "targetBonus");
 			var bonus = new[] { PBonusType.DoubleTime, PBonusType.PirtyTime }[target];
 			Assert.Contains(new[] { "ダブルボーナス", "パーティータイム" }[target], s.Run("show PresentMovieWatchMessage"));
 			var shown = s.Run("click BtnYes") + s.Run("wait 1");

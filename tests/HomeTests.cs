@@ -42,7 +42,8 @@ namespace Tests
 			s.Run("click BtnOption");
 			s.Run("set SliderBGM 0.3");
 			s.Run("set SliderSE 0.5");
-			Assert.Equal((0.3f, 0.5f), (SoundManager.Instance.BGM, SoundManager.Instance.SE));
+			var sources = SoundManager.Instance.gameObject.GetComponents<AudioSource>();
+			Assert.Equal((0.3f, 0.5f), (sources.First(a => a.loop).volume, sources.First(a => !a.loop).volume));
 			AudioSource.Played.Clear();
 			s.Run("click SliderSE");
 			Assert.Equal(new[] { "SE_Shoot" }, AudioSource.Played);
@@ -91,12 +92,12 @@ namespace Tests
 			s.Run("wait 6");
 			s.Run("click Help/BtnHelp");
 			Assert.Equal(("1/4", "基本ルール"), (Text("textPangeNo"), Text("textTitle")));
-			Assert.False(Find("BtnBack").activeSelf);
+			Assert.False(Find("BtnBack").activeInHierarchy);
 			s.Run("click BtnNext");
 			s.Run("click BtnNext");
 			s.Run("click BtnNext");
 			Assert.Equal(("4/4", "パーティータイムとは？"), (Text("textPangeNo"), Text("textTitle")));
-			Assert.False(Find("BtnNext").activeSelf);
+			Assert.False(Find("BtnNext").activeInHierarchy);
 			s.Run("click BtnBack");
 			Assert.Equal("3/4", Text("textPangeNo"));
 			Assert.Contains("(gone) Canvas/PanelHelp(Clone)/textTitle", s.Run("click PanelHelp/BtnClose") + s.Run("wait 0.5"));
@@ -143,14 +144,17 @@ namespace Tests
 		public void AReserveGiftKeyIsRecordedOnce()
 		{
 			var data = Play.NewData();
-			for (int visit = 0; visit < 2; visit++)
+			Environment.SetEnvironmentVariable("LAUNCH_URL_QUERY", GlobalDB.RESERVE_GIFT_3000);
+			try
 			{
-				var s = Play.Home(data);
-				CustomUrlSchemeAndroid.LaunchedUrlQuery = GlobalDB.RESERVE_GIFT_3000;
-				var shown = s.Run("wait 6");
-				Assert.Equal(visit == 0, shown.Contains("Message: \"予約特典が\\n反映されました\""));
-				Assert.True(Play.Saved().UsedExItemID.ContainsKey(GlobalDB.RESERVE_GIFT_3000));
+				for (int visit = 0; visit < 2; visit++)
+				{
+					var shown = Play.Home(data).Run("wait 6");
+					Assert.Equal(visit == 0, shown.Contains("Message: \"予約特典が\\n反映されました\""));
+					Assert.True(Play.Saved().UsedExItemID.ContainsKey(GlobalDB.RESERVE_GIFT_3000));
+				}
 			}
+			finally { Environment.SetEnvironmentVariable("LAUNCH_URL_QUERY", null); }
 			Play.NoErrors();
 		}
 
@@ -159,8 +163,10 @@ namespace Tests
 		{
 			var s = Play.Home();
 			PlayerPrefs.SetInt("DataTransform", 1);
-			CustomUrlSchemeAndroid.LaunchedUrlQuery = GlobalDB.RESERVE_GIFT_5000;
-			var shown = s.Run("wait 6");
+			Environment.SetEnvironmentVariable("LAUNCH_URL_QUERY", GlobalDB.RESERVE_GIFT_5000);
+			string shown;
+			try { shown = s.Run("wait 6"); }
+			finally { Environment.SetEnvironmentVariable("LAUNCH_URL_QUERY", null); }
 			Assert.Contains("PanelDataTransfer/Message", shown);
 			Assert.DoesNotContain("予約特典", shown);
 			Assert.Equal(0, PlayerPrefs.GetInt("DataTransform"));

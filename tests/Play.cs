@@ -37,6 +37,8 @@ namespace Tests
 			return PlayerData.psavedata;
 		}
 
+		public static T Find<T>() where T : UnityEngine.Object => (T)UnityEngine.Object.FindObjectOfType(typeof(T));
+
 		public static void NoErrors() => Assert.Empty(Engine.Errors);
 	}
 }

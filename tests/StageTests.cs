@@ -142,7 +142,7 @@ namespace Tests
 		public void TheRareDropIsForcedAfterFiftyCatches()
 		{
 			Play.Game();
-			var gm = Object.FindObjectOfType<GameManager>();
+			var gm = Play.Find<GameManager>();
 			PlayerData.DropStockList.Clear();
 			gm.DropInPocha(0);
 			Assert.NotEqual(PRareType.Rare, GlobalDB.pochadbdatas.First(p => p.ID == PlayerData.DropStockList[0]).PRARETYPE);
@@ -150,6 +150,20 @@ namespace Tests
 			gm.DropInPocha(0);
 			Assert.Equal(PRareType.Rare, GlobalDB.pochadbdatas.First(p => p.ID == PlayerData.DropStockList[1]).PRARETYPE);
 			Assert.Equal(0, PlayerData.NoRarePochaCounter);
+			Play.NoErrors();
+		}
+
+		[Fact]
+		public void TargetShootingJoinsTheBonusStockFromLevelTenAtMostOnce()
+		{
+			Play.Game();
+			var gm = Play.Find<GameManager>();
+			for (int level = 9; level <= 10; level++)
+			{
+				PlayerData.psavedata.PlayerLevel = level;
+				for (int i = 0; i < 600; i++) gm.CatcherAreaEvent(gm.CreateSelectPocha("ID_POCHA_0001"));
+				Assert.Equal(level == 10 ? 1 : 0, PlayerData.psavedata.PBonusStock.Count(b => b == PBonusType.TargetShooting));
+			}
 			Play.NoErrors();
 		}
 
@@ -252,7 +266,7 @@ namespace Tests
 			Assert.Contains("category \"0-9 Level\", action \"Level Up\", label \"1\"", up);
 			Assert.Equal((1, 3, "Lv001"), (save.PlayerLevel, save.PlayerExp, TextOf("Level/textLevel")));
 			Assert.NotNull(Session.Find("Effects/TexLevelUp"));
-			Assert.True(save.IsPShopUnLock && shop.GetComponent<Button>().enabled && shop.transform.Find("New").gameObject.activeSelf);
+			Assert.True(save.IsPShopUnLock && shop.GetComponent<Button>().enabled && shop.transform.Find("New").gameObject.activeInHierarchy);
 			Assert.Equal(new[] { "ぽちゃだまショップが\nオープンしたよ！", "あたらしいぽちゃだまを\nこうかんしよう" }, Messages("priorityMessageStock"));
 
 			foreach (var need in new[] { 20, 40, 60, 80 })
@@ -300,7 +314,7 @@ namespace Tests
 			Assert.True(save.PPochaData["ID_POCHA_0055"].IsReleasePocha);
 			Assert.True(save.UsedExItemID[GlobalDB.RESERVE_GIFT_3000]);
 			save.LastLoginTime = DateTime.Now.AddDays(-1).ToString("yyyy/MM/dd");
-			Object.FindObjectOfType<LoginBonus>().CheckLoginBonus();
+			Play.Find<LoginBonus>().CheckLoginBonus();
 			Assert.Equal("マジカルキャンディ\n1個ゲット", TextOf("ConfirmationTitleMessage/Message"));
 			Assert.Equal(32, save.MagicalCandy);
 			Play.NoErrors();
@@ -310,7 +324,7 @@ namespace Tests
 		public void LoginBonusWaitsForLevelTwoAndANewDay()
 		{
 			Play.Game();
-			var bonus = Object.FindObjectOfType<LoginBonus>();
+			var bonus = Play.Find<LoginBonus>();
 			PlayerData.psavedata.PlayerLevel = 1;
 			bonus.CheckLoginBonus();
 			Assert.Equal(("", 0), (PlayerData.psavedata.LastLoginTime, PlayerData.psavedata.MagicalCandy));

@@ -40,7 +40,7 @@ namespace Tests
 			Assert.Equal(Scenes.Home, Engine.ActiveScene);
 			s.Run("wait 2");
 			Assert.Equal(Scenes.Main, Engine.ActiveScene);
-			Assert.NotNull(Object.FindObjectOfType<GameManager>());
+			Assert.NotNull(Play.Find<GameManager>());
 			Play.NoErrors();
 		}
 	}

@@ -5,9 +5,5 @@ namespace GarbeTec
     /// </summary>
     internal enum AnimationParamType
     {
-        Float,
-        Int,
-        Bool,
-        Trigger,
     }
 }

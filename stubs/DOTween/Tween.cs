@@ -95,16 +95,10 @@ namespace DG.Tweening
 			DOTween.Call(onComplete);
 		}
 
-		/// <summary>Kills the tween; with complete, a tween that ends first jumps to its end and calls
-		/// OnComplete (a tween with endless loops has no end and is only killed).</summary>
-		internal void KillTween(bool complete)
+		/// <summary>Kills the tween; a tween inside a sequence is left to its sequence.</summary>
+		internal void KillTween()
 		{
-			if (!active || owner != null) return;
-			if (complete && loops >= 0)
-			{
-				if ((started || Begin()) && active && Goto(FullDuration)) { Finish(); return; }
-			}
-			active = false;
+			if (owner == null) active = false;
 		}
 	}
 

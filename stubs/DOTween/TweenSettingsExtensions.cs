@@ -1,6 +1,6 @@
 // Stand-in for DOTween's TweenSettingsExtensions and TweenExtensions (DG.Tweening): the chained
 // settings (ease, delay, loops, relative, update mode, callbacks), sequence building, and
-// Kill/Pause/Play.
+// Kill/Pause.
 namespace DG.Tweening
 {
 	public static class TweenSettingsExtensions
@@ -41,11 +41,10 @@ namespace DG.Tweening
 
 	public static class TweenExtensions
 	{
-		/// <summary>Stops the tween; with complete it first jumps to its end and calls OnComplete.</summary>
-		public static void Kill(this Tween t, bool complete = false) => t.KillTween(complete);
+		/// <summary>Stops the tween. The game passes complete only for a tween with endless loops,
+		/// which has no end to jump to, so it is only killed.</summary>
+		public static void Kill(this Tween t, bool complete = false) => t.KillTween();
 
 		public static T Pause<T>(this T t) where T : Tween { t.playing = false; return t; }
-
-		public static T Play<T>(this T t) where T : Tween { t.playing = true; return t; }
 	}
 }

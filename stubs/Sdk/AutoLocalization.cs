@@ -91,7 +91,6 @@ namespace AutoLocalization
 
 		public Enum Key
 		{
-			get { return key; }
 			set
 			{
 				key = value;

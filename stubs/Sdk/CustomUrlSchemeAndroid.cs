@@ -1,35 +1,22 @@
 // Stand-in for the custom URL scheme plugin: the query of the URL that launched the app comes from
-// LaunchedUrlQuery, set by the host, or else the environment variable LAUNCH_URL_QUERY; there is
-// none by default.
+// the environment variable LAUNCH_URL_QUERY; there is none by default.
 using System;
 using UnityEngine;
 
 public static class CustomUrlSchemeAndroid
 {
-	static string launchedUrlQuery;
 	static bool environmentCleared;
-
-	/// <summary>The launch URL's query the host sets; it wins over the environment variable.</summary>
-	public static string LaunchedUrlQuery
-	{
-		get { return launchedUrlQuery; }
-		set { launchedUrlQuery = value; }
-	}
 
 	/// <summary>The launch URL's query, or null; clear forgets it after reading.</summary>
 	public static string GetLaunchedUrlQuery(bool clear)
 	{
-		string query = launchedUrlQuery;
-		if (query == null && !environmentCleared)
+		string query = null;
+		if (!environmentCleared)
 		{
 			string fromEnvironment = Environment.GetEnvironmentVariable("LAUNCH_URL_QUERY");
 			if (!string.IsNullOrEmpty(fromEnvironment)) query = fromEnvironment;
 		}
-		if (clear)
-		{
-			launchedUrlQuery = null;
-			environmentCleared = true;
-		}
+		if (clear) environmentCleared = true;
 		if (query != null) Debug.Log("Launched with URL query: " + query);
 		return query;
 	}

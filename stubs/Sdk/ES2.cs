@@ -2,19 +2,18 @@
 // Application.persistentDataPath. An identifier is "file?tag=name".
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Text.Json;
 using UnityEngine;
 
 public static class ES2
 {
-	/// <summary>Saves a string or plain value under the identifier's tag, keeping the file's other tags.</summary>
-	public static void Save<T>(T param, string identifier)
+	/// <summary>Saves a string under the identifier's tag, keeping the file's other tags.</summary>
+	public static void Save(string param, string identifier)
 	{
 		Parse(identifier, out string path, out string tag);
 		var tags = ReadTags(path) ?? new Dictionary<string, string>();
-		tags[tag] = ToText(param);
+		tags[tag] = param;
 		Directory.CreateDirectory(Path.GetDirectoryName(path));
 		File.WriteAllText(path, JsonSerializer.Serialize(tags));
 	}
@@ -26,7 +25,7 @@ public static class ES2
 		var tags = ReadTags(path);
 		if (tags == null) throw new FileNotFoundException("ES2: no saved file for '" + identifier + "'.", path);
 		if (!tags.TryGetValue(tag, out string text)) throw new KeyNotFoundException("ES2: the file of '" + identifier + "' has no tag '" + tag + "'.");
-		return (T)FromText(text, typeof(T));
+		return (T)(object)text;
 	}
 
 	/// <summary>True when the file exists and holds the identifier's tag.</summary>
@@ -57,24 +56,5 @@ public static class ES2
 	{
 		if (!File.Exists(path)) return null;
 		return JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(path));
-	}
-
-	static string ToText(object value)
-	{
-		switch (value)
-		{
-			case null: return null;
-			case string s: return s;
-			case Enum e: return e.ToString();
-			case IConvertible c: return c.ToString(CultureInfo.InvariantCulture);
-		}
-		throw new NotSupportedException("ES2: cannot save a " + value.GetType().Name + ".");
-	}
-
-	static object FromText(string text, Type type)
-	{
-		if (type == typeof(string) || text == null) return text;
-		if (type.IsEnum) return Enum.Parse(type, text);
-		return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 	}
 }

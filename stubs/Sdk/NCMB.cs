@@ -15,13 +15,11 @@ namespace NCMB
 
 	public class NCMBException : Exception
 	{
-		public NCMBException(string errorCode, string errorMessage) : base(errorMessage)
+		public NCMBException(string errorMessage) : base(errorMessage)
 		{
-			ErrorCode = errorCode;
 			ErrorMessage = errorMessage;
 		}
 
-		public string ErrorCode { get; }
 		public string ErrorMessage { get; }
 	}
 
@@ -42,11 +40,6 @@ namespace NCMB
 
 		public object this[string key]
 		{
-			get
-			{
-				if (!fields.TryGetValue(key, out object value)) throw new KeyNotFoundException("NCMBObject '" + ClassName + "' has no field '" + key + "'.");
-				return value;
-			}
 			set { fields[key] = value; }
 		}
 
@@ -67,25 +60,12 @@ namespace NCMB
 				stored = objects[ObjectId] as JsonObject;
 				if (stored == null)
 				{
-					callback?.Invoke(new NCMBException("E404001", "There is no " + ClassName + " object with id " + ObjectId + "."));
+					callback?.Invoke(new NCMBException("There is no " + ClassName + " object with id " + ObjectId + "."));
 					return;
 				}
 			}
 			foreach (var pair in fields) stored[pair.Key] = JsonSerializer.SerializeToNode(pair.Value);
 			LocalStore.Write(store);
-			callback?.Invoke(null);
-		}
-
-		/// <summary>Reads the stored fields of the object with this ObjectId.</summary>
-		public void FetchAsync(NCMBCallback callback = null)
-		{
-			var stored = ObjectId == null ? null : LocalStore.Child(LocalStore.Child(LocalStore.Read(), "classes"), ClassName)[ObjectId] as JsonObject;
-			if (stored == null)
-			{
-				callback?.Invoke(new NCMBException("E404001", "There is no " + ClassName + " object with id " + ObjectId + "."));
-				return;
-			}
-			foreach (var pair in stored) fields[pair.Key] = LocalStore.ToPlain(pair.Value);
 			callback?.Invoke(null);
 		}
 	}
@@ -95,8 +75,6 @@ namespace NCMB
 	{
 		public string UserName { get; set; }
 		public string Password { get; set; }
-		/// <summary>Given when the user signs up.</summary>
-		public string ObjectId { get; private set; }
 
 		/// <summary>The logged-in user, or null.</summary>
 		public static NCMBUser CurrentUser
@@ -107,7 +85,7 @@ namespace NCMB
 				var name = (string)store["currentUser"];
 				var record = name == null ? null : LocalStore.Child(store, "users")[name] as JsonObject;
 				if (record == null) return null;
-				return new NCMBUser { UserName = name, ObjectId = (string)record["objectId"] };
+				return new NCMBUser { UserName = name };
 			}
 		}
 
@@ -116,18 +94,17 @@ namespace NCMB
 		{
 			if (string.IsNullOrEmpty(UserName) || string.IsNullOrEmpty(Password))
 			{
-				callback?.Invoke(new NCMBException("E400002", "A user name and a password are needed to sign up."));
+				callback?.Invoke(new NCMBException("A user name and a password are needed to sign up."));
 				return;
 			}
 			var store = LocalStore.Read();
 			var users = LocalStore.Child(store, "users");
 			if (users[UserName] != null)
 			{
-				callback?.Invoke(new NCMBException("E409001", "The user name '" + UserName + "' is already taken."));
+				callback?.Invoke(new NCMBException("The user name '" + UserName + "' is already taken."));
 				return;
 			}
-			ObjectId = LocalStore.NewId();
-			users[UserName] = new JsonObject { ["password"] = Password, ["objectId"] = ObjectId };
+			users[UserName] = new JsonObject { ["password"] = Password, ["objectId"] = LocalStore.NewId() };
 			store["currentUser"] = UserName;
 			LocalStore.Write(store);
 			callback?.Invoke(null);
@@ -140,7 +117,7 @@ namespace NCMB
 			var record = name == null ? null : LocalStore.Child(store, "users")[name] as JsonObject;
 			if (record == null || (string)record["password"] != password)
 			{
-				callback?.Invoke(new NCMBException("E401002", "The user name or the password is wrong."));
+				callback?.Invoke(new NCMBException("The user name or the password is wrong."));
 				return;
 			}
 			store["currentUser"] = name;
@@ -184,35 +161,5 @@ namespace NCMB
 		}
 
 		internal static string NewId() => Guid.NewGuid().ToString("N").Substring(0, 16);
-
-		/// <summary>A stored value as the SDK hands it back: string, long, double, bool, list or dictionary.</summary>
-		internal static object ToPlain(JsonNode node)
-		{
-			switch (node)
-			{
-				case null: return null;
-				case JsonArray array:
-				{
-					var list = new List<object>();
-					foreach (var item in array) list.Add(ToPlain(item));
-					return list;
-				}
-				case JsonObject obj:
-				{
-					var dict = new Dictionary<string, object>();
-					foreach (var pair in obj) dict[pair.Key] = ToPlain(pair.Value);
-					return dict;
-				}
-			}
-			var value = node.AsValue();
-			switch (value.GetValueKind())
-			{
-				case JsonValueKind.String: return value.GetValue<string>();
-				case JsonValueKind.True: return true;
-				case JsonValueKind.False: return false;
-				case JsonValueKind.Number: return value.TryGetValue(out long l) ? (object)l : value.GetValue<double>();
-			}
-			return null;
-		}
 	}
 }

@@ -4,23 +4,15 @@ namespace UnityEngine.EventSystems
 {
 	public class BaseEventData
 	{
-		public BaseEventData(EventSystem eventSystem) { currentEventSystem = eventSystem; }
-
-		public EventSystem currentEventSystem { get; }
-		public bool used { get; private set; }
-
-		public void Use() => used = true;
+		public BaseEventData(EventSystem eventSystem) { }
 	}
 
 	public class PointerEventData : BaseEventData
 	{
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
-		public int pointerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 delta { get; set; }
-		public Vector2 pressPosition { get; set; }
-		public GameObject pointerEnter { get; set; }
 		/// <summary>The object that took the press (pointer down or, failing that, click).</summary>
 		public GameObject pointerPress { get; set; }
 		public GameObject rawPointerPress { get; set; }
@@ -29,16 +21,10 @@ namespace UnityEngine.EventSystems
 		public RaycastResult pointerCurrentRaycast { get; set; }
 		public RaycastResult pointerPressRaycast { get; set; }
 		public bool eligibleForClick { get; set; }
-		public bool dragging { get; set; }
-		public int clickCount { get; set; }
-		public float clickTime { get; set; }
 	}
 
 	public struct RaycastResult
 	{
 		public GameObject gameObject;
-		public Vector2 screenPosition;
-
-		public bool isValid => gameObject != null;
 	}
 }

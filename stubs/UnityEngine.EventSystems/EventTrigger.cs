@@ -34,7 +34,7 @@ namespace UnityEngine.EventSystems
 
 		[SerializeField] List<Entry> m_Delegates = new List<Entry>();
 
-		public List<Entry> triggers { get => m_Delegates; set => m_Delegates = value; }
+		public List<Entry> triggers => m_Delegates;
 
 		void Execute(EventTriggerType id, BaseEventData eventData)
 		{

@@ -40,9 +40,7 @@ namespace UnityEngine.EventSystems
 			press = null;
 			if (!CanHit(go)) return false;
 			var ev = NewEvent(go, position);
-			ev.pressPosition = position;
 			ev.pointerPressRaycast = ev.pointerCurrentRaycast;
-			ev.pointerEnter = go;
 			ev.rawPointerPress = go;
 			ev.eligibleForClick = true;
 			ev.pointerDrag = GetEventHandler<IDragHandler>(go);
@@ -67,19 +65,14 @@ namespace UnityEngine.EventSystems
 			}
 			ev.delta = position - ev.position;
 			ev.position = position;
-			ev.pointerCurrentRaycast = new RaycastResult { gameObject = hit ? go : null, screenPosition = position };
+			ev.pointerCurrentRaycast = new RaycastResult { gameObject = hit ? go : null };
 			bool ran = Execute<IPointerUpHandler>(ev.pointerPress, ev, (h, e) => h.OnPointerUp(e));
 			var clickHandler = hit ? GetEventHandler<IPointerClickHandler>(go) : null;
 			if (ev.eligibleForClick && clickHandler != null && ev.pointerPress == clickHandler)
-			{
-				ev.clickCount = 1;
-				ev.clickTime = Time.unscaledTime;
 				ran |= Execute<IPointerClickHandler>(ev.pointerPress, ev, (h, e) => h.OnPointerClick(e));
-			}
 			ev.eligibleForClick = false;
 			ev.pointerPress = null;
 			ev.rawPointerPress = null;
-			ev.pointerEnter = null;
 			return ran;
 		}
 
@@ -93,28 +86,23 @@ namespace UnityEngine.EventSystems
 			bool toHit = CanHit(to);
 			Vector2 end = to != null ? (Vector2)to.transform.position : start;
 			var ev = NewEvent(from, start);
-			ev.pressPosition = start;
 			ev.pointerPressRaycast = ev.pointerCurrentRaycast;
 			ev.rawPointerPress = from;
 			ev.pointerDrag = from;
 
 			bool ran = ExecuteHierarchy<IBeginDragHandler>(from, ev, (h, e) => h.OnBeginDrag(e)) != null;
-			ev.dragging = true;
 			ev.position = end;
 			ev.delta = end - start;
-			ev.pointerCurrentRaycast = new RaycastResult { gameObject = toHit ? to : null, screenPosition = end };
+			ev.pointerCurrentRaycast = new RaycastResult { gameObject = toHit ? to : null };
 			ran |= ExecuteHierarchy<IDragHandler>(from, ev, (h, e) => h.OnDrag(e)) != null;
 			ev.delta = Vector2.zero;
 			if (toHit)
 			{
-				ev.pointerEnter = to;
 				ran |= ExecuteHierarchy<IPointerEnterHandler>(to, ev, (h, e) => h.OnPointerEnter(e)) != null;
 				ran |= ExecuteHierarchy<IDropHandler>(to, ev, (h, e) => h.OnDrop(e)) != null;
 				ran |= ExecuteHierarchy<IPointerExitHandler>(to, ev, (h, e) => h.OnPointerExit(e)) != null;
-				ev.pointerEnter = null;
 			}
 			ran |= ExecuteHierarchy<IEndDragHandler>(from, ev, (h, e) => h.OnEndDrag(e)) != null;
-			ev.dragging = false;
 			ev.pointerDrag = null;
 			return ran;
 		}
@@ -122,7 +110,7 @@ namespace UnityEngine.EventSystems
 		static PointerEventData NewEvent(GameObject go, Vector2 position) => new PointerEventData(EventSystem.current)
 		{
 			position = position,
-			pointerCurrentRaycast = new RaycastResult { gameObject = go, screenPosition = position }
+			pointerCurrentRaycast = new RaycastResult { gameObject = go }
 		};
 
 		/// <summary>The enabled components of go that handle T.</summary>

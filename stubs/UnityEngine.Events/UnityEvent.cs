@@ -9,8 +9,6 @@ namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 arg0);
-	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-	public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
 	[Serializable]
 	public abstract class UnityEventBase
@@ -28,10 +26,6 @@ namespace UnityEngine.Events
 		/// arguments; with no arguments, the event's own arguments are passed on.</summary>
 		public void AddPersistentListener(Object target, string methodName, params object[] args)
 			=> persistent.Add(new PersistentCall { target = target, method = methodName, args = args });
-
-		public int GetPersistentEventCount() => persistent.Count;
-		public Object GetPersistentTarget(int index) => persistent[index].target;
-		public string GetPersistentMethodName(int index) => persistent[index].method;
 
 		protected void InvokePersistent(object[] eventArgs)
 		{
@@ -64,8 +58,6 @@ namespace UnityEngine.Events
 	{
 		event UnityAction calls;
 		public void AddListener(UnityAction call) => calls += call;
-		public void RemoveListener(UnityAction call) => calls -= call;
-		public void RemoveAllListeners() => calls = null;
 		public void Invoke()
 		{
 			InvokePersistent(new object[0]);
@@ -78,8 +70,6 @@ namespace UnityEngine.Events
 	{
 		event UnityAction<T0> calls;
 		public void AddListener(UnityAction<T0> call) => calls += call;
-		public void RemoveListener(UnityAction<T0> call) => calls -= call;
-		public void RemoveAllListeners() => calls = null;
 		public void Invoke(T0 arg0)
 		{
 			InvokePersistent(new object[] { arg0 });
@@ -90,14 +80,6 @@ namespace UnityEngine.Events
 	[Serializable]
 	public abstract class UnityEvent<T0, T1> : UnityEventBase
 	{
-		event UnityAction<T0, T1> calls;
-		public void AddListener(UnityAction<T0, T1> call) => calls += call;
-		public void RemoveListener(UnityAction<T0, T1> call) => calls -= call;
-		public void RemoveAllListeners() => calls = null;
-		public void Invoke(T0 arg0, T1 arg1)
-		{
-			InvokePersistent(new object[] { arg0, arg1 });
-			calls?.Invoke(arg0, arg1);
-		}
+		public void Invoke(T0 arg0, T1 arg1) => InvokePersistent(new object[] { arg0, arg1 });
 	}
 }

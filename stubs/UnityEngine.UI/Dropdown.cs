@@ -13,9 +13,6 @@ namespace UnityEngine.UI
 		{
 			[SerializeField] string m_Text;
 
-			public OptionData() { }
-			public OptionData(string text) { m_Text = text; }
-
 			public string text { get => m_Text; set => m_Text = value; }
 		}
 
@@ -27,25 +24,20 @@ namespace UnityEngine.UI
 		[SerializeField] int m_Value;
 		[SerializeField] DropdownEvent m_OnValueChanged = new DropdownEvent();
 
-		public Text captionText { get => m_CaptionText; set { m_CaptionText = value; RefreshShownValue(); } }
-		public List<OptionData> options { get => m_Options; set { m_Options = value; RefreshShownValue(); } }
-		public DropdownEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
+		public List<OptionData> options => m_Options;
+		public DropdownEvent onValueChanged => m_OnValueChanged;
 
 		/// <summary>The chosen index, kept within the options; a change refreshes the caption and fires onValueChanged.</summary>
 		public int value
 		{
 			get => m_Value;
-			set => Set(value, true);
-		}
-
-		public void SetValueWithoutNotify(int input) => Set(input, false);
-
-		void Set(int input, bool sendCallback)
-		{
-			if (input == m_Value || m_Options.Count == 0) return;
-			m_Value = Mathf.Clamp(input, 0, m_Options.Count - 1);
-			RefreshShownValue();
-			if (sendCallback) m_OnValueChanged.Invoke(m_Value);
+			set
+			{
+				if (value == m_Value || m_Options.Count == 0) return;
+				m_Value = Mathf.Clamp(value, 0, m_Options.Count - 1);
+				RefreshShownValue();
+				m_OnValueChanged.Invoke(m_Value);
+			}
 		}
 
 		/// <summary>Sets the caption to the chosen option's text.</summary>

@@ -39,8 +39,5 @@ namespace UnityEngine.UI
 		public virtual void SetNativeSize() { }
 	}
 
-	public abstract class MaskableGraphic : Graphic
-	{
-		public bool maskable { get; set; } = true;
-	}
+	public abstract class MaskableGraphic : Graphic { }
 }

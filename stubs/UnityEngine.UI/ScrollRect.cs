@@ -15,11 +15,8 @@ namespace UnityEngine.UI
 		[System.NonSerialized] Vector2 pointerStart, contentStart;
 
 		public RectTransform content { get => m_Content; set => m_Content = value; }
-		/// <summary>The visible area; the scroll rect's own rect when none is set.</summary>
-		public RectTransform viewport { get => m_Viewport; set => m_Viewport = value; }
-		public bool horizontal { get => m_Horizontal; set => m_Horizontal = value; }
-		public bool vertical { get => m_Vertical; set => m_Vertical = value; }
 
+		/// <summary>The visible area; the scroll rect's own rect when none is set.</summary>
 		RectTransform ViewRect => m_Viewport != null ? m_Viewport : transform as RectTransform;
 
 		Vector2 Hidden
@@ -29,23 +26,6 @@ namespace UnityEngine.UI
 				var view = ViewRect;
 				if (m_Content == null || view == null) return Vector2.zero;
 				return new Vector2(Mathf.Max(0f, m_Content.sizeDelta.x - view.sizeDelta.x), Mathf.Max(0f, m_Content.sizeDelta.y - view.sizeDelta.y));
-			}
-		}
-
-		/// <summary>1 at the top, 0 at the bottom.</summary>
-		public float verticalNormalizedPosition
-		{
-			get
-			{
-				float hidden = Hidden.y;
-				if (m_Content == null || hidden <= 0f) return 0f;
-				return 1f - m_Content.anchoredPosition.y / hidden;
-			}
-			set
-			{
-				float hidden = Hidden.y;
-				if (m_Content == null || hidden <= 0f) return;
-				m_Content.anchoredPosition = new Vector2(m_Content.anchoredPosition.x, (1f - value) * hidden);
 			}
 		}
 

@@ -10,9 +10,7 @@ namespace UnityEngine.UI
 
 		public bool interactable { get => m_Interactable; set => m_Interactable = value; }
 
-		/// <summary>Interactable itself and not blocked by a CanvasGroup above it.</summary>
-		public virtual bool IsInteractable()
-			=> m_Interactable && CanvasGroup.GroupsAllow(gameObject, g => g.interactable);
+		public virtual bool IsInteractable() => m_Interactable;
 
 		public virtual void OnPointerDown(PointerEventData eventData) { }
 		public virtual void OnPointerUp(PointerEventData eventData) { }

@@ -25,7 +25,6 @@ namespace UnityEngine.UI
 		/// <summary>The group this toggle belongs to; joining while on turns the others off.</summary>
 		public ToggleGroup group
 		{
-			get => m_Group;
 			set
 			{
 				m_Group = value;
@@ -82,7 +81,7 @@ namespace UnityEngine.UI
 		[SerializeField] bool m_AllowSwitchOff;
 		[NonSerialized] readonly List<Toggle> toggles = new List<Toggle>();
 
-		public bool allowSwitchOff { get => m_AllowSwitchOff; set => m_AllowSwitchOff = value; }
+		public bool allowSwitchOff => m_AllowSwitchOff;
 
 		public void RegisterToggle(Toggle toggle)
 		{
@@ -103,7 +102,5 @@ namespace UnityEngine.UI
 		}
 
 		public bool AnyTogglesOn() => toggles.Any(t => t.isOn);
-
-		public IEnumerable<Toggle> ActiveToggles() => toggles.Where(t => t.isOn);
 	}
 }

@@ -1,16 +1,13 @@
 // Stand-in for UnityEngine.CanvasGroup and Canvas: state holders; the pointer stand-in
-// (EventSystems.PointerInput) and Selectable read a group's blocksRaycasts and interactable.
+// (EventSystems.PointerInput) reads a group's blocksRaycasts.
 namespace UnityEngine
 {
 	public sealed class CanvasGroup : Behaviour
 	{
 		public float alpha { get; set; } = 1f;
 		public bool blocksRaycasts { get; set; } = true;
-		public bool interactable { get; set; } = true;
-		public bool ignoreParentGroups { get; set; }
 
-		/// <summary>True when every enabled group on go and its parents passes the test, stopping
-		/// after a group that ignores its parent groups.</summary>
+		/// <summary>True when every enabled group on go and its parents passes the test.</summary>
 		internal static bool GroupsAllow(GameObject go, System.Func<CanvasGroup, bool> test)
 		{
 			for (var t = go.transform; t != null; t = t.parent)
@@ -19,7 +16,6 @@ namespace UnityEngine
 				{
 					if (!g.enabled) continue;
 					if (!test(g)) return false;
-					if (g.ignoreParentGroups) return true;
 				}
 			}
 			return true;
@@ -27,8 +23,5 @@ namespace UnityEngine
 	}
 
 	/// <summary>The root of a UI tree; nothing is drawn.</summary>
-	public sealed class Canvas : Behaviour
-	{
-		public int sortingOrder { get; set; }
-	}
+	public sealed class Canvas : Behaviour { }
 }

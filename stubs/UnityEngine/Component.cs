@@ -11,16 +11,11 @@ namespace UnityEngine
 
 		public GameObject gameObject => gameObjectRef;
 		public Transform transform => gameObjectRef?.transform;
-		public string tag { get => gameObjectRef.tag; set => gameObjectRef.tag = value; }
+		public string tag => gameObjectRef.tag;
 
 		public T GetComponent<T>() => gameObjectRef.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObjectRef.GetComponent(type);
-		public T[] GetComponents<T>() => gameObjectRef.GetComponents<T>();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => gameObjectRef.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObjectRef.GetComponentsInChildren<T>(includeInactive);
-		public T GetComponentInParent<T>() => gameObjectRef.GetComponentInParent<T>();
-		public bool CompareTag(string t) => gameObjectRef.tag == t;
-		public void SendMessage(string methodName, object value = null) => gameObjectRef.SendMessage(methodName, value);
 	}
 
 	public class Behaviour : Component
@@ -67,12 +62,6 @@ namespace UnityEngine
 			}
 			return StartCoroutine((IEnumerator)m.Invoke(this, null));
 		}
-
-		public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(routine);
-
-		public void StopAllCoroutines() => Engine.StopAllCoroutines(this);
-
-		public static void print(object message) => Debug.Log(message);
 	}
 
 	public class ScriptableObject : Object
@@ -102,15 +91,5 @@ namespace UnityEngine
 	{
 		internal readonly float seconds;
 		public WaitForSecondsRealtime(float time) { seconds = time; }
-	}
-
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current => null;
-		public bool MoveNext() => keepWaiting;
-		public void Reset() { }
 	}
 }

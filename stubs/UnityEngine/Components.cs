@@ -42,16 +42,13 @@ namespace UnityEngine
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
 	[Flags]
-	public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
+	public enum RigidbodyConstraints { None = 0, FreezeRotation = 112 }
 
 	public class Rigidbody : Component
 	{
 		public float mass = 1f;
 		public Vector3 velocity { get; set; }
-		public Vector3 angularVelocity { get; set; }
 		public RigidbodyConstraints constraints { get; set; }
-		public bool isKinematic { get; set; }
-		public bool useGravity { get; set; } = true;
 
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
 		{
@@ -71,16 +68,9 @@ namespace UnityEngine
 		public bool isTrigger { get; set; }
 	}
 
-	public class SphereCollider : Collider
-	{
-		public float radius { get; set; } = 0.5f;
-		public Vector3 center { get; set; }
-	}
+	public class SphereCollider : Collider { }
 
-	public class BoxCollider : Collider
-	{
-		public Vector3 size { get; set; } = Vector3.one;
-	}
+	public class BoxCollider : Collider { }
 
 	/// <summary>A contact, as the physics engine passes to OnCollisionEnter.</summary>
 	public class Collision
@@ -88,8 +78,6 @@ namespace UnityEngine
 		public Collision(GameObject other) { gameObject = other; }
 		public GameObject gameObject { get; }
 		public Transform transform => gameObject.transform;
-		public Collider collider => gameObject.GetComponent<Collider>();
-		public Rigidbody rigidbody => gameObject.GetComponent<Rigidbody>();
 	}
 
 	public class Renderer : Component
@@ -97,8 +85,6 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 		Material shared;
 		bool instanced;
-
-		public Material sharedMaterial { get => shared; set { shared = value; instanced = false; } }
 
 		/// <summary>This renderer's own copy of its material, made on first use.</summary>
 		public Material material
@@ -114,42 +100,23 @@ namespace UnityEngine
 
 	public class MeshRenderer : Renderer { }
 
-	public class SkinnedMeshRenderer : Renderer { }
-
-	public class TrailRenderer : Renderer
-	{
-		public float time { get; set; } = 1f;
-		public void Clear() { }
-	}
+	public class TrailRenderer : Renderer { }
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
 		public bool enableEmission { get; set; } = true;
-		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public class RuntimeAnimatorController : Object { }
 
-	public struct AnimatorStateInfo
-	{
-		public float normalizedTime;
-		public float length;
-	}
+	public struct AnimatorStateInfo { }
 
 	public class Animator : Behaviour
 	{
-		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-		/// <summary>The last trigger set.</summary>
-		public string lastTrigger { get; private set; }
-		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-		public void SetTrigger(string name) => lastTrigger = name;
-		public void SetBool(string name, bool value) => parameters[name] = value;
-		public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && (bool)v;
-		public void SetInteger(string name, int value) => parameters[name] = value;
-		public void SetFloat(string name, float value) => parameters[name] = value;
-		public void Play(string stateName) => lastTrigger = stateName;
+		public RuntimeAnimatorController runtimeAnimatorController { get; }
+		public void SetTrigger(string name) { }
 	}
 
 	public abstract class StateMachineBehaviour : ScriptableObject
@@ -166,18 +133,13 @@ namespace UnityEngine
 		public string text { get; set; } = "";
 	}
 
-	public class AudioClip : Object
-	{
-		public float length => 1f;
-	}
+	public class AudioClip : Object { }
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public float volume = 1f;
 		public bool loop;
-		public bool mute;
-		public float pitch = 1f;
 		public bool playOnAwake;
 		public bool isPlaying { get; private set; }
 		/// <summary>Every clip played since the last reset, for the host to print.</summary>
@@ -197,30 +159,17 @@ namespace UnityEngine
 		}
 	}
 
-	public class Shader : Object
-	{
-		public static Shader Find(string name) => new Shader { name = name };
-	}
-
 	public class Material : Object
 	{
 		readonly Dictionary<string, object> properties = new Dictionary<string, object>();
 		public Material() { }
 		public Material(Material source) { name = source.name; foreach (var p in source.properties) properties[p.Key] = p.Value; }
-		public Material(Shader shader) { }
-		public Color color { get => GetColor("_Color"); set => properties["_Color"] = value; }
-		public Texture mainTexture { get => GetTexture("_MainTex"); set => properties["_MainTex"] = value; }
 		public void SetFloat(string name, float value) => properties[name] = value;
-		public float GetFloat(string name) => properties.TryGetValue(name, out var v) ? (float)v : 0f;
-		public void SetColor(string name, Color value) => properties[name] = value;
-		public Color GetColor(string name) => properties.TryGetValue(name, out var v) ? (Color)v : Color.white;
 		public void SetTexture(string name, Texture value) => properties[name] = value;
-		public Texture GetTexture(string name) => properties.TryGetValue(name, out var v) ? (Texture)v : null;
 		public void SetTextureOffset(string name, Vector2 value) => properties[name + "_ST"] = value;
-		public Vector2 GetTextureOffset(string name) => properties.TryGetValue(name + "_ST", out var v) ? (Vector2)v : Vector2.zero;
 	}
 
-	public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { RGB24 = 3 }
 
 	public class Texture : Object
 	{
@@ -244,7 +193,6 @@ namespace UnityEngine
 		}
 
 		public void ReadPixels(Rect source, int destX, int destY) { }
-		public void Apply() { }
 
 		/// <summary>A valid PNG of this size, all black: there is no renderer to draw pixels.</summary>
 		public byte[] EncodeToPNG()
@@ -293,9 +241,8 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect, name = texture?.name ?? "" };
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { rect = rect, name = texture?.name ?? "" };
 	}
 
 	public struct LayerMask

@@ -18,8 +18,6 @@ namespace UnityEngine
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
@@ -34,10 +32,7 @@ namespace UnityEngine
 
 		public Transform transform => trans;
 		public GameObject gameObject => this;
-		public bool activeSelf => activeSelfFlag;
 		public bool activeInHierarchy => !destroyed && activeSelfFlag && (trans.parent == null || trans.parent.gameObject.activeInHierarchy);
-
-		public bool CompareTag(string t) => tag == t;
 
 		internal void AttachComponent(Component c)
 		{
@@ -71,13 +66,6 @@ namespace UnityEngine
 			return default;
 		}
 
-		public Component GetComponent(Type type)
-		{
-			foreach (var c in components)
-				if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-			return null;
-		}
-
 		public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
 
 		public T GetComponentInChildren<T>(bool includeInactive = false)
@@ -107,16 +95,6 @@ namespace UnityEngine
 			foreach (var child in go.trans.children) Collect(child.gameObject, list, includeInactive);
 		}
 
-		public T GetComponentInParent<T>()
-		{
-			for (var t = trans; t != null; t = t.parent)
-			{
-				var c = t.gameObject.GetComponent<T>();
-				if (c != null) return c;
-			}
-			return default;
-		}
-
 		public void SetActive(bool value)
 		{
 			if (activeSelfFlag == value) return;
@@ -143,8 +121,6 @@ namespace UnityEngine
 		}
 
 		public static GameObject FindWithTag(string tag) => Engine.AllSceneObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-
-		public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.AllSceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 
 		/// <summary>Calls the method of that name on every script of this object, as Unity's SendMessage.</summary>
 		public void SendMessage(string methodName, object value = null)

@@ -34,31 +34,21 @@ namespace UnityEngine
 
 		public static bool operator !=(Object x, Object y) => !(x == y);
 
-		public static implicit operator bool(Object o) => !IsNull(o);
-
 		public override bool Equals(object other) => other is Object o ? this == o : other == null && IsNull(this);
 
 		public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 
 		public override string ToString() => name + " (" + GetType().Name + ")";
 
-		public static Object Instantiate(Object original) => Cloner.Instantiate(original, null);
+		public static Object Instantiate(Object original) => Cloner.Instantiate(original);
 
-		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Instantiate(original, null);
-
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Instantiate(original, parent);
+		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Instantiate(original);
 
 		/// <summary>Destroys at the end of this frame, or after t seconds of scaled time.</summary>
 		public static void Destroy(Object obj, float t = 0f)
 		{
 			if (IsNull(obj)) return;
 			Engine.ScheduleDestroy(obj, t);
-		}
-
-		public static void DestroyImmediate(Object obj)
-		{
-			if (IsNull(obj)) return;
-			Engine.DestroyNow(obj);
 		}
 
 		public static void DontDestroyOnLoad(Object target)
@@ -77,8 +67,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 	}
 
 	/// <summary>Instantiate: copies a GameObject tree with its components' serialized fields, and
@@ -88,7 +76,7 @@ namespace UnityEngine
 		static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
 		static readonly Assembly stubAssembly = typeof(Object).Assembly;
 
-		public static Object Instantiate(Object original, Transform parent)
+		public static Object Instantiate(Object original)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -105,7 +93,7 @@ namespace UnityEngine
 			GameObject clone;
 			using (Engine.SuspendAwake())
 			{
-				clone = CloneTree(srcGo, mapping, parent);
+				clone = CloneTree(srcGo, mapping, null);
 				foreach (var pair in mapping)
 					if (pair.Key is Component sc && !(pair.Key is Transform))
 						CopyFields(sc, pair.Value, mapping);

@@ -16,10 +16,7 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float time => (float)timeAsDouble;
-		public static float unscaledTime => (float)realtime;
 		public static float realtimeSinceStartup => (float)realtime;
-		public static float timeSinceLevelLoad => (float)timeAsDouble;
-		public static int frameCount => Engine.FrameCount;
 
 		internal static void Advance(float dt)
 		{
@@ -48,8 +45,6 @@ namespace UnityEngine
 
 		/// <summary>An int from min (included) to max (excluded); min when max is not above min.</summary>
 		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
-
-		public static float value => (float)rng.NextDouble();
 	}
 
 	public static class Debug
@@ -57,12 +52,9 @@ namespace UnityEngine
 		public static void Log(object message) => Console.WriteLine(message);
 		public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
 		public static void LogError(object message) => Engine.LogError("Error: " + message);
-		public static void LogException(Exception e) => Engine.LogException(e);
 	}
 
-	public enum SystemLanguage { Japanese, English, Unknown }
-
-	public enum RuntimePlatform { Android, IPhonePlayer, LinuxPlayer }
+	public enum SystemLanguage { Japanese, English }
 
 	public static class Application
 	{
@@ -72,20 +64,12 @@ namespace UnityEngine
 			get => dataPath;
 			set { dataPath = value; Directory.CreateDirectory(value); PlayerPrefs.Reset(); }
 		}
-		public static string version { get; set; } = "1.0.0";
-		public static string productName { get; set; } = "Game";
+		public static string version { get; } = "1.0.0";
+		public static string productName { get; } = "Game";
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.Japanese;
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool isPlaying => true;
-		public static RuntimePlatform platform => RuntimePlatform.Android;
-		/// <summary>Every URL opened since the last reset.</summary>
-		public static readonly List<string> OpenedUrls = new List<string>();
 
-		public static void OpenURL(string url)
-		{
-			OpenedUrls.Add(url);
-			Console.WriteLine("OpenURL: " + url);
-		}
+		public static void OpenURL(string url) => Console.WriteLine("OpenURL: " + url);
 
 		/// <summary>Writes a blank placeholder PNG of the screen's size at the end of the frame.</summary>
 		public static void CaptureScreenshot(string filename)
@@ -100,11 +84,8 @@ namespace UnityEngine
 
 		public static void LoadLevel(string name) => SceneManagement.SceneManager.LoadScene(name);
 
-		public static void Quit() => Console.WriteLine("Application.Quit");
-
 		internal static void Reset()
 		{
-			OpenedUrls.Clear();
 			targetFrameRate = -1;
 			systemLanguage = SystemLanguage.Japanese;
 		}
@@ -142,14 +123,7 @@ namespace UnityEngine
 
 		static void Set(string key, string value) { Values[key] = value; Save(); }
 		public static void SetInt(string key, int value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
-		public static void SetFloat(string key, float value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
-		public static void SetString(string key, string value) => Set(key, value);
 		public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out var i) ? i : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0) => Values.TryGetValue(key, out var v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : defaultValue;
-		public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) ? v : defaultValue;
-		public static bool HasKey(string key) => Values.ContainsKey(key);
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 	}
 
 	public static class Screen
@@ -208,46 +182,7 @@ namespace UnityEngine
 	public sealed class SerializeField : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class MultilineAttribute : Attribute
-	{
-		public MultilineAttribute() { }
-		public MultilineAttribute(int lines) { }
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SpaceAttribute : Attribute { public SpaceAttribute(float height = 8) { } }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute(int min = 3, int max = 3) { } }
-
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class CreateAssetMenuAttribute : Attribute
-	{
-		public string fileName { get; set; }
-		public string menuName { get; set; }
-		public int order { get; set; }
-	}
-
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class DisallowMultipleComponent : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class ExecuteInEditMode : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
+	public sealed class MultilineAttribute : Attribute { }
 }
 
 namespace UnityEngine.SceneManagement

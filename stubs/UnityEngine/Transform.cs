@@ -28,11 +28,7 @@ namespace UnityEngine
 			foreach (var c in children) c.parentRef = this;
 		}
 
-		public Transform parent
-		{
-			get => parentRef;
-			set => SetParent(value, true);
-		}
+		public Transform parent => parentRef;
 
 		public Transform root
 		{
@@ -43,15 +39,6 @@ namespace UnityEngine
 				return t;
 			}
 		}
-
-		public int childCount => children.Count;
-		public Transform GetChild(int index) => children[index];
-		public int GetSiblingIndex() => parentRef == null ? 0 : parentRef.children.IndexOf(this);
-		public void SetAsLastSibling() { if (parentRef != null) { parentRef.children.Remove(this); parentRef.children.Add(this); } }
-		public void SetAsFirstSibling() { if (parentRef != null) { parentRef.children.Remove(this); parentRef.children.Insert(0, this); } }
-		public void SetSiblingIndex(int i) { if (parentRef != null) { parentRef.children.Remove(this); parentRef.children.Insert(Math.Min(i, parentRef.children.Count), this); } }
-
-		public void SetParent(Transform p) => SetParent(p, true);
 
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
@@ -84,12 +71,6 @@ namespace UnityEngine
 			set => localEulerAngles = value.eulerAngles;
 		}
 
-		public Quaternion rotation
-		{
-			get => Quaternion.Euler(eulerAngles);
-			set => eulerAngles = value.eulerAngles;
-		}
-
 		public Vector3 lossyScale => parentRef == null ? localScale : Vector3.Scale(parentRef.lossyScale, localScale);
 
 		public Vector3 InverseTransformVector(Vector3 v)
@@ -98,12 +79,8 @@ namespace UnityEngine
 			return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
 		}
 
-		public Vector3 TransformPoint(Vector3 v) => position + Vector3.Scale(lossyScale, v);
-
 		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self)
 			=> localEulerAngles += new Vector3(xAngle, yAngle, zAngle);
-
-		public void Translate(Vector3 v) => localPosition += v;
 
 		/// <summary>Finds a descendant by a path of child names, inactive ones included.</summary>
 		public Transform Find(string n)
@@ -118,12 +95,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public bool IsChildOf(Transform p)
-		{
-			for (var t = this; t != null; t = t.parentRef) if (t == p) return true;
-			return false;
-		}
-
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 	}
 
@@ -136,7 +107,5 @@ namespace UnityEngine
 			get => new Vector2(localPosition.x, localPosition.y);
 			set => localPosition = new Vector3(value.x, value.y, localPosition.z);
 		}
-
-		public Rect rect => new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y);
 	}
 }
