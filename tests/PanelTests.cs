@@ -172,7 +172,7 @@ namespace Tests
 				d.IsPTSelectUnLock = true;
 				d.PPochaData["ID_POCHA_0007"].FirstGetTimePocha = new DateTime(2000, 1, 1);
 			});
-			var drag = new PointerEventData(EventSystem.current) { pointerDrag = Find("PanelPT[0]/pImg") };
+			var drag = new PointerEventData { pointerDrag = Find("PanelPT[0]/pImg") };
 			Find("Party/SP1").GetComponent<DropObject>().OnPointerEnter(drag);
 			Assert.True(Shown("SP1/Batu"));
 			s.Run("drag PanelPT[0]/pImg SP1");

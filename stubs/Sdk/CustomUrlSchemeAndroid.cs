@@ -10,12 +10,8 @@ public static class CustomUrlSchemeAndroid
 	/// <summary>The launch URL's query, or null; clear forgets it after reading.</summary>
 	public static string GetLaunchedUrlQuery(bool clear)
 	{
-		string query = null;
-		if (!environmentCleared)
-		{
-			string fromEnvironment = Environment.GetEnvironmentVariable("LAUNCH_URL_QUERY");
-			if (!string.IsNullOrEmpty(fromEnvironment)) query = fromEnvironment;
-		}
+		string query = environmentCleared ? null : Environment.GetEnvironmentVariable("LAUNCH_URL_QUERY");
+		if (string.IsNullOrEmpty(query)) query = null;
 		if (clear) environmentCleared = true;
 		if (query != null) Debug.Log("Launched with URL query: " + query);
 		return query;

@@ -15,12 +15,9 @@ namespace NCMB
 
 	public class NCMBException : Exception
 	{
-		public NCMBException(string errorMessage) : base(errorMessage)
-		{
-			ErrorMessage = errorMessage;
-		}
+		public NCMBException(string errorMessage) : base(errorMessage) { }
 
-		public string ErrorMessage { get; }
+		public string ErrorMessage => Message;
 	}
 
 	/// <summary>A data object of a class, saved with an object id.</summary>

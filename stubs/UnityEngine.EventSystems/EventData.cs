@@ -2,15 +2,10 @@
 // RaycastResult, filled by the pointer stand-in (PointerInput).
 namespace UnityEngine.EventSystems
 {
-	public class BaseEventData
-	{
-		public BaseEventData(EventSystem eventSystem) { }
-	}
+	public class BaseEventData { }
 
 	public class PointerEventData : BaseEventData
 	{
-		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-
 		public Vector2 position { get; set; }
 		public Vector2 delta { get; set; }
 		/// <summary>The object that took the press (pointer down or, failing that, click).</summary>

@@ -107,7 +107,7 @@ namespace UnityEngine.EventSystems
 			return ran;
 		}
 
-		static PointerEventData NewEvent(GameObject go, Vector2 position) => new PointerEventData(EventSystem.current)
+		static PointerEventData NewEvent(GameObject go, Vector2 position) => new PointerEventData
 		{
 			position = position,
 			pointerCurrentRaycast = new RaycastResult { gameObject = go }
