@@ -118,6 +118,8 @@ public class DataCheck : PopMsgAnimation {
 		am.LoadAssetBundle (targetAbNames, (isSuccess, error) => {
 			if (isSuccess) {
 				StartCoroutine(CompleteDownload());
+			} else {
+				this.ClosePanel();
 			}
 		});
 	}

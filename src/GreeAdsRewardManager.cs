@@ -24,8 +24,15 @@ public class GreeAdsRewardManager : MonoBehaviour
 
     private AccountInfo info ()
     {
-        // The Android account is returned on every platform.
+        // Each build sends its own account: iOS, the au Smart Pass build (scripting define
+        // AU_SMART_PASS), else Android.
+        #if UNITY_IOS
+        return accounInfoIOS;
+        #elif AU_SMART_PASS
+        return accountInfoAuSmartPass;
+        #else
         return accountInfoAndroid;
+        #endif
     }
 
     [System.Serializable]

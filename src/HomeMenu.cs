@@ -109,10 +109,7 @@ public class HomeMenu : MonoBehaviour
 
 	public void OpenDataTransfer()
 	{
-		cGroup.GetComponent<CanvasGroup>().blocksRaycasts = false;
-		GameObject appInfoObj = GameObject.Instantiate(Resources.Load("Home/PanelAppInfo")) as GameObject;
-		appInfoObj.transform.SetParent(cGroup.transform.parent.transform, false);
-		appInfoObj.transform.GetComponent<HomeAppInfo>().OpenPanel(() => CallbackCloseSubMenu());
+		GameObject.Find("DataTransfer").GetComponent<DataTransfer>().ShowDataTransfer();
 	}
 
     public void CallbackCloseSubMenu()

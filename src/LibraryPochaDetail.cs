@@ -152,16 +152,23 @@ public class LibraryPochaDetail : MonoBehaviour ,IPointerDownHandler,IDragHandle
 			}
 		}
 
-		private void TextureToPng()
+		private System.Collections.IEnumerator TextureToPng()
 		{
+			// The screenshot is written at the end of the frame, so the share waits for this
+			// capture's file; an earlier capture's file is removed first.
+			System.IO.File.Delete(imagePath);
 			Application.CaptureScreenshot(ID + ".png");
+			while (!System.IO.File.Exists(imagePath))
+			{
+				yield return null;
+			}
 			SocialConnector.SocialConnector.Share(snsMessage, string.Empty, imagePath);
 			PlayerData.AnalyticsSendSocialShare("PochaLibrary");
 		}
         
         public void PostSNS()
 		{
-			TextureToPng ();
+			StartCoroutine (TextureToPng ());
 		}
 
 		private void Twitter(string msg)

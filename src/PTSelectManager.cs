@@ -50,7 +50,7 @@ public class PTSelectManager : MonoBehaviour,ISubPanel{
 
 	/// <summary>
 	/// Rebuilds the roster list for the current sort type, then reparents the chosen pochas into
-	/// their slots.
+	/// their slots and marks the party's entries as chosen.
 	/// </summary>
 	IEnumerator LoadPocha(){
 
@@ -108,6 +108,20 @@ public class PTSelectManager : MonoBehaviour,ISubPanel{
 			var parent = spPTSlot [System.Array.IndexOf (spPTObjs.ToArray (), spItem)].transform;
 			if (spItem  != null) {
 				spItem.transform.SetParent (parent,false);
+			}
+		}
+
+		// Entries of the party stay chosen in the new list, and their slot frees them when it
+		// takes another.
+		foreach (Transform item in itemsParent) {
+			string id = item.GetComponent<PTSelectPocha> ().ID;
+			int no = PlayerData.psavedata.PPochasPirtys [0].NormalPochas.IndexOf (id);
+			if (no >= 0) {
+				ChangeNormal (no, item.gameObject);
+			}
+			no = PlayerData.psavedata.PPochasPirtys [0].SpPochas.IndexOf (id);
+			if (no >= 0) {
+				ChangeSP (no, item.gameObject);
 			}
 		}
 	}

@@ -274,9 +274,9 @@ public class PirtyTime : MonoBehaviour ,IBonus
 
 	IEnumerator DropPTRandomPocha(int number){
 		textCommonCounter.text=number.ToString();
-		// The loop runs number+1 times (i from 0 to number), so the counter ends at 0 after
-		// number+1 drops.
-		for (var i = 0; i <= number; i++) {
+		// The loop runs number times (i from 1 to number), so the counter ends at 0 after the
+		// last drop.
+		for (var i = 1; i <= number; i++) {
 			Vector3 vec = new Vector3 (UnityEngine.Random.Range (-3.0f, 3.0f), 13.0f, 12.0f);
 			textCommonCounter.text=(number-i).ToString();
 			GameObject obj;
@@ -306,7 +306,7 @@ public class PirtyTime : MonoBehaviour ,IBonus
 		// One slot is chosen before the loop, so every drop in this shower is the same normal
 		// character.
 		int targetPocha = UnityEngine.Random.Range (0, GlobalDB.NUMBER_NORMLSLOT);
-		for (var i = 0; i <= number; i++) {
+		for (var i = 1; i <= number; i++) {
 			Vector3 vec = new Vector3 (UnityEngine.Random.Range (-3.0f, 3.0f), 13.0f, 12.0f);
 			textCommonCounter.text=(number-i).ToString();
 			GameObject obj;
@@ -322,7 +322,7 @@ public class PirtyTime : MonoBehaviour ,IBonus
 	IEnumerator DropRarePocha(int number){
 		textCommonCounter.text=number.ToString();
 		int targetPocha = UnityEngine.Random.Range (0, GlobalDB.NUMBER_SPSLOT);
-		for (var i = 0; i <= number; i++) {
+		for (var i = 1; i <= number; i++) {
 			Vector3 vec = new Vector3 (UnityEngine.Random.Range (-3.0f, 3.0f), 13.0f, 12.0f);
 			textCommonCounter.text=(number-i).ToString();
 			float targetType = UnityEngine.Random.Range (0.0f, 100.0f);

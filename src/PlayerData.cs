@@ -432,6 +432,7 @@ public class PlayerData : SingletonMonoBehaviour<PlayerData> {
     private static float currentplaytime = 0;
     private static float currentTotalSuspendTime = 0;
     private static float lastSuspendTime = 0;
+    private static float reportedPlaytime = 0;
 
     public static void AnalyticsSendPlayTime(int pTime)
     {
@@ -447,10 +448,10 @@ public class PlayerData : SingletonMonoBehaviour<PlayerData> {
     {
         if (pauseStatus)
         {
-            // The playtime just before this line is the previous session's value, so each report
-            // holds the time since the last report minus suspended time. For example, at 100 s
-            // with 20 s suspended and 30 s already reported, it sends 50.
-            currentplaytime = Time.realtimeSinceStartup - currentTotalSuspendTime - currentplaytime;
+            // Each report holds the time since the last report minus suspended time. For example,
+            // at 100 s with 20 s suspended and 30 s already reported, it sends 50.
+            currentplaytime = Time.realtimeSinceStartup - currentTotalSuspendTime - reportedPlaytime;
+            reportedPlaytime += currentplaytime;
             // Marks the start of the suspension, which is added to the total on resume.
             lastSuspendTime = Time.realtimeSinceStartup;
             AnalyticsSendPlayTime((int)currentplaytime);

@@ -228,7 +228,10 @@ public class Pocha : MonoBehaviour {
              modelAnimator = modelObj.GetComponent<Animator>();
         }
         //TrailRenderer禁止
-        gameObject.GetComponent<TrailRenderer>().enabled = false;
+        // SetAutoFlying may have removed the trail before Start.
+        if(gameObject.GetComponent<TrailRenderer>() != null) {
+            gameObject.GetComponent<TrailRenderer>().enabled = false;
+        }
     }
 
     //Library用バウンド呼び出し

@@ -192,9 +192,10 @@ public class PresentChance : MonoBehaviour , IBonus
             case PBoxItem.NewFace:
                 this.StartCoroutine(this.GetSPPocha(this.CurrentPBoxItemParam));
                 break;
-            // None and any unhandled item never start AfterFinishBonus, so IsFinish stays false.
+            // None and any unhandled item give nothing; the bonus still finishes.
             default:
                 // 処理なし
+                this.StartCoroutine(AfterFinishBonus());
                 break;
 
         }
@@ -257,9 +258,13 @@ public class PresentChance : MonoBehaviour , IBonus
                 PochadbData pochadbData = GlobalDB.pochadbdatas.First(p => p.POPENCONDITION == POpenCondition.PresentBox && PlayerData.psavedata.PlayerLevel >= p.Open_pram1 && !PlayerData.psavedata.PPochaData[p.ID].IsReleasePocha);
                 return pochadbData.ID;
             default:
-                // This needs a table row for the drawn item. None, or DropPochaPTRandom
-                // substituted for NewFace with no such row in the table, makes First() throw.
-                PresentBoxItemData resultItem = GlobalDB.presentBoxItemDatas[this.ExParam].First(p => p.PBOXITEM == srcPboxItem );
+                // None, or DropPochaPTRandom substituted for NewFace with no such row in the
+                // table, has no row and gets the amount 0.
+                PresentBoxItemData resultItem = GlobalDB.presentBoxItemDatas[this.ExParam].FirstOrDefault(p => p.PBOXITEM == srcPboxItem );
+                if (resultItem == null)
+                {
+                    return "0";
+                }
                 // Random.Range with ints excludes the upper bound, so the +1 makes Getnumbermax
                 // reachable. Example: min 3, max 5 gives 3, 4 or 5.
                 int tNumber = UnityEngine.Random.Range(resultItem.Getnumbermin, resultItem.Getnumbermax + 1); //getnumbermax max値を含む

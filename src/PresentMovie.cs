@@ -28,6 +28,7 @@ public class PresentMovie : MonoBehaviour, IBonus
     private int targetBonus;
     private bool isAd;
     private bool isTouch;
+    private bool isMovieFinished;
     private PresentMovieManager presentMovieManager;
     private int getPoint;
     /// <summary>
@@ -292,13 +293,18 @@ public class PresentMovie : MonoBehaviour, IBonus
                 break;
             case AdfurikunMovieRewardUtility.ADF_MovieStatus.FinishedPlaying:
                 // The reward is granted only when playback finishes; a close without finishing
-                // leaves the character on screen.
+                // gives nothing and ends the chance.
+                isMovieFinished = true;
                 GetMovieBonus();
                 break;
             case AdfurikunMovieRewardUtility.ADF_MovieStatus.FailedPlaying:
                 FinishMovieChance();
                 break;
             case AdfurikunMovieRewardUtility.ADF_MovieStatus.AdClose:
+                if (!isMovieFinished)
+                {
+                    FinishMovieChance();
+                }
                 break;
             default:
                 break;

@@ -124,6 +124,11 @@ public class ScreenCaptureController : MonoBehaviour {
     public void DestroyPanel() {
         eventCloseSS.Invoke();
         Time.timeScale = 1;
+        // The captured texture and its sprite go with the panel.
+        if (tex != null) {
+            GameObject.Destroy(ssTex.sprite);
+            GameObject.Destroy(tex);
+        }
         GameObject.Destroy(gameObject);
     }
 

@@ -364,8 +364,8 @@ public class SuperPirtyTime : MonoBehaviour, IBonus
     private IEnumerator DropPTRandomPocha(int number)
     {
         textCommonCounter.text = number.ToString();
-        // The loop is inclusive, so number+1 balls drop while the counter counts down to 0.
-        for (int i = 0; i <= number; i++)
+        // number balls drop while the counter counts down to 0.
+        for (int i = 1; i <= number; i++)
         {
             var vec = new Vector3(Random.Range(-3f, 3f), 13f, 12f);
             textCommonCounter.text = (number - i).ToString();
@@ -401,7 +401,7 @@ public class SuperPirtyTime : MonoBehaviour, IBonus
         textCommonCounter.text = number.ToString();
         // One normal slot is chosen for every ball in this drop.
         var targetPocha = Random.Range(0, GlobalDB.NUMBER_NORMLSLOT);
-        for (int i = 0; i <= number; i++)
+        for (int i = 1; i <= number; i++)
         {
             var vec = new Vector3(Random.Range(-3f, 3f), 13f, 12f);
             textCommonCounter.text = (number - i).ToString();
@@ -425,7 +425,7 @@ public class SuperPirtyTime : MonoBehaviour, IBonus
     {
         textCommonCounter.text = number.ToString();
         var targetPocha = Random.Range(0, GlobalDB.NUMBER_SPSLOT);
-        for (int i = 0; i <= number; i++)
+        for (int i = 1; i <= number; i++)
         {
             var vec = new Vector3(Random.Range(-3f, 3f), 13f, 12f);
             textCommonCounter.text = (number - i).ToString();

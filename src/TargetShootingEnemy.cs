@@ -103,8 +103,10 @@ public class TargetShootingEnemy : MonoBehaviour
 	// 右へ移動
 	IEnumerator MoveRight()
 	{
-		// Random pause of 0.5–1.5 s before each scored pass.
+		// Random pause of 0.5–1.5 s before each scored pass; a target beaten meanwhile makes none.
 		yield return new WaitForSeconds(UnityEngine.Random.Range(0.5f, 1.5f));
+		if (isKill)
+			yield break;
 
 		// SE
 		SoundManager.Instance.Play(AudioKey.SE_TargetShootingMove);
@@ -128,6 +130,8 @@ public class TargetShootingEnemy : MonoBehaviour
 	IEnumerator MoveLeft()
 	{
 		yield return new WaitForSeconds(UnityEngine.Random.Range(0.5f, 1.5f));
+		if (isKill)
+			yield break;
 
 		// SE
 		SoundManager.Instance.Play(AudioKey.SE_TargetShootingMove);
@@ -219,8 +223,8 @@ public class TargetShootingEnemy : MonoBehaviour
 				mainTween.Pause();
 				subTween.Pause();
 
-				// Once set, MoveComplete ignores any later completion, so no further pass or
-				// failure can follow a clear.
+				// Once set, MoveComplete ignores any later completion and a pending pass stops after
+				// its pause, so no further pass or failure can follow a clear.
 				isKill = true;
 
 				// SE止める

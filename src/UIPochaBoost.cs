@@ -64,11 +64,14 @@ public class UIPochaBoost : MonoBehaviour {
         ClosePanel();
         isAlpah = false;
         if (mainEffect != null) {
-            mainEffect.GetComponent<ParticleSystem>().enableEmission = false;
+            // A boost that starts during the fade makes its own effect.
+            GameObject endEffect = mainEffect;
+            mainEffect = null;
+            endEffect.GetComponent<ParticleSystem>().enableEmission = false;
             // Scaled time: lingering particles fade for 2 s but the wait stalls while timeScale is
             // zero.
             yield return new WaitForSeconds(2.0f);
-            Destroy(mainEffect);
+            Destroy(endEffect);
         }
         yield return 0;
     }

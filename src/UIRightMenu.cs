@@ -39,7 +39,7 @@ public class UIRightMenu : MonoBehaviour {
     public void MoveMainMenu() {
         // Listeners run before the slide starts.
         mEvent.Invoke();
-        this.gameObject.GetComponent<CanvasGroup>().blocksRaycasts = true;
+        this.gameObject.GetComponent<CanvasGroup>().blocksRaycasts = false;
         this.gameObject.GetComponent<RectTransform>().DOAnchorPosX(168.0f, 0.5f).SetUpdate(true).SetEase(Ease.InOutCubic).OnComplete(ChangeToMainBtn);
     }
 

@@ -32,8 +32,8 @@ namespace Tests
 		static GameManager Manager => Play.Find<GameManager>();
 		static bool Shown(string name) => Engine.AllSceneObjects().Any(g => g.name == name + "(Clone)" && g.activeInHierarchy);
 
-		/// <summary>Picks the first box of each box round while the bonus runs; returns whether each picked round was a winning one.</summary>
-		static List<bool> PickBoxes(Session s, Func<bool> running)
+		/// <summary>Picks the first box of each box round while the bonus runs; returns whether each picked round was a winning one, and adds each round's amount to amounts.</summary>
+		static List<bool> PickBoxes(Session s, Func<bool> running, List<int> amounts = null)
 		{
 			var wins = new List<bool>();
 			PresentBoxManager picked = null;
@@ -45,6 +45,7 @@ namespace Tests
 				if (box == null || round == picked || !(bool)Build.Get(box, "isInit")) continue;
 				Assert.DoesNotContain("not clickable", s.Run("click " + Session.PathOf(box.gameObject)));
 				wins.Add(round.IsTrueBox);
+				amounts?.Add(int.Parse(round.CurrentPBoxItemParam));
 				picked = round;
 			}
 			Assert.False(running());
@@ -110,6 +111,16 @@ namespace Tests
 			s.Run("wait 8");
 			Assert.True(given());
 			Assert.True(chance == null);
+
+			GlobalDB.presentBoxItemDatas[0] = new PresentBoxItemData[0];
+			Queue(s, "PresentChance1");
+			s.Run("wait 4");
+			chance = Play.Find<PresentChance>();
+			Assert.Equal(PBoxItem.None, chance.CurrentPBoxItem);
+			s.Run("click SelectPos1/PBox");
+			s.Run("wait 10");
+			Assert.True(chance == null);
+			Assert.Empty(Stock);
 			Play.NoErrors();
 		}
 
@@ -142,11 +153,12 @@ namespace Tests
 			Assert.False(Session.Find("Stage/Normal_01").activeInHierarchy);
 			Assert.False(Manager.IsTouchable);
 			int before = Pochas;
-			var wins = PickBoxes(s, () => party != null);
+			var amounts = new List<int>();
+			var wins = PickBoxes(s, () => party != null, amounts);
 			Assert.True(wins.Count > 1);
 			Assert.All(wins.Take(wins.Count - 1), Assert.True);
 			Assert.False(wins.Last());
-			Assert.True(Pochas > before + wins.Count - 1);
+			Assert.Equal(before + amounts.Sum(), Pochas);
 			Assert.True(Session.Find("Stage/Normal_01").activeInHierarchy);
 			Assert.False(Session.Find("Stage/Bonus_01").activeInHierarchy);
 			Assert.True(Manager.IsTouchable);
@@ -165,9 +177,11 @@ namespace Tests
 			Assert.True(PlayerData.IsDoubleTime && PlayerData.IsPirtyTime);
 			Assert.True(Session.Find("Stage/Bonus_01").activeInHierarchy);
 			int before = Pochas;
-			var wins = PickBoxes(s, () => party != null);
+			var amounts = new List<int>();
+			var wins = PickBoxes(s, () => party != null, amounts);
 			Assert.False(wins.Last());
 			Assert.True(Pochas > before);
+			Assert.Equal(before + amounts.Sum(), Pochas);
 			Assert.False(PlayerData.IsDoubleTime || PlayerData.IsPirtyTime);
 			Assert.True(Session.Find("Stage/Normal_01").activeInHierarchy);
 			Assert.False(Shown("DoubleTimeMainEffect"));
@@ -196,7 +210,12 @@ namespace Tests
 			Assert.StartsWith("collider off", s.Run("enter PochaEnemy PochaGroups/ID_POCHA_0001"));
 			s.Run("wait 10.2");
 			int before = Pochas;
-			Assert.Contains("sound: SE_TargetShootingClear", Hit(s, 4));
+			Hit(s, 3);
+			var enemy = Play.Find<TargetShootingEnemy>();
+			while ((int)Build.Get(enemy, "appearCount") < 2) s.Run("wait 0.1");
+			var last = Hit(s, 1);
+			Assert.Contains("sound: SE_TargetShootingClear", last);
+			Assert.DoesNotContain("SE_TargetShootingMove", last);
 			Assert.Equal("0", Session.Find("PochaEnemy/textCount").GetComponent<TextMesh>().text);
 			var shown = s.Run("wait 4");
 			Assert.Contains("sound: SE_PresentHit", shown);
@@ -259,6 +278,15 @@ namespace Tests
 			s.Run("wait 3.5");
 			s.Run("click MovieCharacter");
 			s.Run("click BtnNo");
+			s.Run("wait 3.5");
+			Assert.Empty(Stock);
+			Assert.False(Shown("presentmovie"));
+
+			Queue(s, "PresentMovie");
+			s.Run("wait 3.5");
+			s.Run("click MovieCharacter");
+			foreach (var status in new[] { AdfurikunMovieRewardUtility.ADF_MovieStatus.StartPlaying, AdfurikunMovieRewardUtility.ADF_MovieStatus.AdClose })
+				Play.Find<PresentMovie>().gameObject.SendMessage("MovieRewardCallback", new System.Collections.ArrayList { (int)status, "local", "0" });
 			s.Run("wait 3.5");
 			Assert.Empty(Stock);
 			Assert.False(Shown("presentmovie"));

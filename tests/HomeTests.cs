@@ -119,8 +119,7 @@ namespace Tests
 			Assert.Contains("OpenURL: http://img.au-market.com/", s.Run("click BtnPrivacyAu"));
 			s.Run("click PanelAppInfo/BtnClose");
 			s.Run("wait 0.5");
-			Assert.Contains("PanelAppInfo(Clone)/textAppVersion", s.Run("click BtnDataTransfer"));
-			Assert.False(Find("Canvas/UI").GetComponent<CanvasGroup>().blocksRaycasts);
+			Assert.Contains("PanelDataTransfer/Message", s.Run("click BtnDataTransfer"));
 			Play.NoErrors();
 		}
 
@@ -185,6 +184,11 @@ namespace Tests
 			s.Run("wait 10");
 			Assert.Equal("ライセンス認証中", Text("Loading/Message"));
 			Assert.False(PlayerData.IsAuLicense);
+			s.Run("open Home/Loading Canvas");
+			var failed = Find("Loading");
+			s.Run("send Loading LoadAssetBundle");
+			s.Run("wait 1");
+			Assert.True(failed == null);
 			s.Run("open Home/Loading Canvas");
 			Assert.Contains("ダウンロード中\\n25%", s.Run("send Loading StartDownload"));
 			var loading = Find("Loading");

@@ -72,8 +72,9 @@ namespace Tests
 			s.Run("drag PochaPos BtnShare");
 			Assert.Equal(100f, Find("ItemDetail/PochaPos").transform.eulerAngles.y, 1);
 			Assert.Contains("sound: SE_MenuButton", s.Run("click ItemDetail"));
-			var shared = s.Run("click ItemDetail/BtnShare");
-			Assert.Contains("Share: \"#ぽちゃ1 を仲間にしたよ！", shared);
+			var shared = s.Run("click ItemDetail/BtnShare") + s.Run("wait 0.1");
+			int captured = shared.IndexOf("Screenshot: ID_POCHA_0001.png");
+			Assert.True(captured >= 0 && shared.IndexOf("Share: \"#ぽちゃ1 を仲間にしたよ！") > captured);
 			Assert.Contains("image ID_POCHA_0001.png", shared);
 			s.Run("click ItemDetail/BtnClose");
 			Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "ID_POCHA_0001.png")));
@@ -172,14 +173,17 @@ namespace Tests
 				d.IsPTSelectUnLock = true;
 				d.PPochaData["ID_POCHA_0007"].FirstGetTimePocha = new DateTime(2000, 1, 1);
 			});
-			var drag = new PointerEventData { pointerDrag = Find("PanelPT[0]/pImg") };
+			Assert.Equal(Color.gray, Find("PanelPT[0]").GetComponent<Image>().color);
+			var drag = new PointerEventData { pointerDrag = Find("PanelPT[4]/pImg") };
 			Find("Party/SP1").GetComponent<DropObject>().OnPointerEnter(drag);
 			Assert.True(Shown("SP1/Batu"));
-			s.Run("drag PanelPT[0]/pImg SP1");
+			s.Run("drag PanelPT[4]/pImg SP1");
 			Assert.False(Shown("SP1/Batu"));
+			s.Run("drag PanelPT[0]/pImg Normal2");
 			s.Run("drag PanelPT[4]/pImg Normal2");
 			s.Run("drag PanelPT[4]/pImg Normal3");
 			Assert.Equal(Ids(1, 6, 3, 4), PlayerData.psavedata.PPochasPirtys[0].NormalPochas);
+			Assert.Equal(Color.white, Find("PanelPT[1]").GetComponent<Image>().color);
 			Assert.Equal(Ids(5), PlayerData.psavedata.PPochasPirtys[0].SpPochas);
 
 			var sorts = new[] { ("タイプ\n(ノーマル)", Ids(1, 2, 3, 4, 6)), ("タイプ\n(スペシャル)", Ids(5, 7)), ("ずかん\n番号", Ids(1, 2, 3, 4, 5, 6, 7)),
@@ -193,6 +197,8 @@ namespace Tests
 				Assert.Equal(sorts[i].Item1, Text("PanelPTSelect/SortName"));
 				Assert.Equal(sorts[i].Item2, Items<PTSelectPocha>("Content", p => p.ID));
 			}
+			s.Run("drag PanelPT[4]/pImg Normal3");
+			Assert.Equal(Ids(1, 6, 3, 4), PlayerData.psavedata.PPochasPirtys[0].NormalPochas);
 			s.Run("click PanelTutorial/BtnClose");
 			s.Run("wait 1");
 			Assert.Throws<ArgumentException>(() => Find("PanelTutorial"));
@@ -246,7 +252,8 @@ namespace Tests
 			Assert.False(Find("GameManager").GetComponent<GameManager>().IsTouchable);
 			s.Run("wait 1");
 			Assert.Equal(1f, Find("ScreenShot").GetComponent<CanvasGroup>().alpha);
-			Assert.NotNull(Find("ScreenShot/SubPanel/SSImage").GetComponent<Image>().sprite);
+			var shot = Find("ScreenShot/SubPanel/SSImage").GetComponent<Image>().sprite;
+			Assert.NotNull(shot);
 			var file = Directory.GetFiles(Application.persistentDataPath, "*.png").Single();
 			Assert.Contains("image " + Path.GetFileName(file), s.Run("click ScreenShot/BtnShare"));
 			Assert.Contains("保存できました", s.Run("click ScreenShot/BtnSave"));
@@ -258,6 +265,7 @@ namespace Tests
 			Assert.False(File.Exists(file));
 			Assert.Equal(1f, Time.timeScale);
 			Assert.Throws<ArgumentException>(() => Find("ScreenShot"));
+			Assert.True(shot == null);
 			Assert.True(Find("GameManager").GetComponent<GameManager>().IsTouchable);
 			Assert.Contains("textPCoin: \"00000099\"", s.Run("tap 300"));
 			Play.NoErrors();
