@@ -175,7 +175,7 @@ public class GameManager : MonoBehaviour
 		float posP = pointdata.position.x / Screen.width;
 
 		//指定のポジションにポチャを発射
-		float posX = (float)posP * 4f - 2f;
+		float posX = posP * 4f - 2f;
 		ShotPocha (posX);
 	}
 
@@ -334,7 +334,7 @@ public class GameManager : MonoBehaviour
 		// pochadbdatas, or First throws.
 		GameObject createPocha = (GameObject)Instantiate (Resources.Load ("Pochas/" + id));
 		createPocha.GetComponent<Pocha> ().Pochadata = dataRow;
-		createPocha.name = (string)id;
+		createPocha.name = id;
 		//　ぽちょるぬいぐるみのグループにGameObjectの親を移動
 		createPocha.transform.SetParent (pochagroups, false);
 		return createPocha;
@@ -536,9 +536,7 @@ public class GameManager : MonoBehaviour
 				Vector3 pos = pochagroup.localPosition;
 				Vector3 rot = pochagroup.localEulerAngles;
 				// 一応、画面内にあるか
-				bool chkScreen = isOutOfScreen (pos);
-                
-				if(!chkScreen)
+				if(!isOutOfScreen (pos))
 				{
 					LastPlayStageData PScPdat = new LastPlayStageData ();
 					int listMax = PlayerData.psavedata.PPochasPirtys [0].NormalPochas.Count;

@@ -61,8 +61,8 @@ public class HomeOption : PopMsgAnimation
 		// the stored and playing volumes match.
 		PlayerData.psavedata.VolumeBGM = bgmSlider.value;
 		PlayerData.psavedata.VolumeSE = seSlider.value;
-		SingletonMonoBehaviour<SoundManager>.Instance.BGM = (float)bgmSlider.value;
-		SingletonMonoBehaviour<SoundManager>.Instance.SE = (float)seSlider.value;
+		SingletonMonoBehaviour<SoundManager>.Instance.BGM = bgmSlider.value;
+		SingletonMonoBehaviour<SoundManager>.Instance.SE = seSlider.value;
 		PlayerData.SaveToJson();
 		ClosePanel ();
 	}

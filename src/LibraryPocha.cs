@@ -1,7 +1,6 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Events;
 
 public class LibraryPocha : MonoBehaviour
 {
@@ -125,9 +124,7 @@ public class LibraryPocha : MonoBehaviour
         // ボタン
         if (releaseFlag)
         {
-			UnityEvent onClick = gameObject.GetComponent<Button>().onClick;
-			
-            onClick.AddListener(() => 
+            gameObject.GetComponent<Button>().onClick.AddListener(() => 
 			{ 
 				onClickAction.Invoke(ID);
 			});

@@ -28,8 +28,7 @@ public class MCTradeManager : MonoBehaviour , ISubPanel
         textItemPcoinCandy.text = GlobalDB.MCTRADE_ITEM_PCOIN_REQUIREDMC.ToString();
         
         // Boost time is shown in whole minutes, using the value of TotalMinutes.
-        string bTime = GlobalDB.MCTRADE_ITEM_PBOOST_TIME.TotalMinutes.ToString();
-        textItemPboostNumber.text = bTime.ToString() + "分";
+        textItemPboostNumber.text = GlobalDB.MCTRADE_ITEM_PBOOST_TIME.TotalMinutes.ToString() + "分";
         textItemPboostCandy.text = GlobalDB.MCTRADE_ITEM_PBOOST_REQUIREDMC.ToString();
 	}
 

@@ -128,7 +128,7 @@ public class PirtyTime : MonoBehaviour ,IBonus
 	{
 		textCommonCounter.text=string.Empty;
 		IsTrueBox = Judge();
-		var presentObj = Instantiate(Resources.Load<GameObject> ("Bonus/PlayPresentChance")) as GameObject;
+		var presentObj = Instantiate(Resources.Load<GameObject> ("Bonus/PlayPresentChance"));
 		// The chance UI is parented to this object's parent, so it is not destroyed together with
 		// this bonus object.
 		presentObj.transform.SetParent (transform.parent.transform,false);
@@ -156,8 +156,7 @@ public class PirtyTime : MonoBehaviour ,IBonus
 		// With Rateloop the rate index wraps, so for 4 rates the fifth win uses slot 0 again.
 		// Without it the last rate is held for every later pick. An empty Ratetable throws here.
 		if(tableData.Rateloop){
-			int cnt=currentNumber%(count);
-			currentRate=tableData.Ratetable[cnt];
+			currentRate=tableData.Ratetable[currentNumber%count];
 		}else{
 			if(currentNumber>=count){
 				currentRate=tableData.Ratetable[count-1];

@@ -60,7 +60,7 @@ public class PresentBox : MonoBehaviour,IPointerClickHandler
 		.Append(gameObject.transform.DOScale(new Vector3(1f,1f,1f),0.2f))
 		.Join(topObj.transform.DOLocalMoveY(2f, 0.2f, false).SetDelay(0.1f));
 		if(IsTrueBox){
-			var effect=Instantiate(Resources.Load<GameObject>("Effects/PBoxTrueEffect")) as GameObject;
+			var effect=Instantiate(Resources.Load<GameObject>("Effects/PBoxTrueEffect"));
 			// The win effect keeps its world transform while being reparented, then its local
 			// values are reset. The loss effect below is placed 1.14 above the box.
 			effect.transform.SetParent(boxObj.transform,true);
@@ -68,7 +68,7 @@ public class PresentBox : MonoBehaviour,IPointerClickHandler
 			effect.transform.localScale=Vector3.one;
 			effect.transform.localRotation=Quaternion.EulerAngles(0,0,0);
 		}else{
-			var effect=Instantiate(Resources.Load<GameObject>("Effects/PBoxFalseEffect")) as GameObject;
+			var effect=Instantiate(Resources.Load<GameObject>("Effects/PBoxFalseEffect"));
 			effect.transform.SetParent(boxObj.transform,false);
 			effect.transform.localPosition=Vector3.up*1.14f;
 			effect.transform.localScale=Vector3.one;

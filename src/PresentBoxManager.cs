@@ -95,7 +95,7 @@ public class PresentBoxManager : MonoBehaviour
 		// roll to 1 or 4.
 		pboxLevel++;
 		pboxLevel=Mathf.Clamp(pboxLevel,1,4);
-		GameObject pBox = Instantiate(Resources.Load<GameObject> ("Bonus/PBox")) as GameObject;
+		GameObject pBox = Instantiate(Resources.Load<GameObject> ("Bonus/PBox"));
 		pBox.GetComponent<PresentBox>().SetPBoxType(pboxLevel);
 		return pBox;
 	}

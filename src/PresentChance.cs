@@ -241,7 +241,7 @@ public class PresentChance : MonoBehaviour , IBonus
                         return PBoxItem.DropPochaPTRandom;
                     }
                 }
-                return (PBoxItem)itemData.PBOXITEM;
+                return itemData.PBOXITEM;
             }
         }
         return PBoxItem.None;
@@ -255,8 +255,7 @@ public class PresentChance : MonoBehaviour , IBonus
             case PBoxItem.NewFace:
                 // This only runs after SelectItem has returned NewFace, which means at least one
                 // match existed. The returned ID is later used as the key in GetSPPocha.
-                PochadbData pochadbData = GlobalDB.pochadbdatas.First(p => p.POPENCONDITION == POpenCondition.PresentBox && PlayerData.psavedata.PlayerLevel >= p.Open_pram1 && !PlayerData.psavedata.PPochaData[p.ID].IsReleasePocha);
-                return pochadbData.ID;
+                return GlobalDB.pochadbdatas.First(p => p.POPENCONDITION == POpenCondition.PresentBox && PlayerData.psavedata.PlayerLevel >= p.Open_pram1 && !PlayerData.psavedata.PPochaData[p.ID].IsReleasePocha).ID;
             default:
                 // None, or DropPochaPTRandom substituted for NewFace with no such row in the
                 // table, has no row and gets the amount 0.
@@ -267,8 +266,7 @@ public class PresentChance : MonoBehaviour , IBonus
                 }
                 // Random.Range with ints excludes the upper bound, so the +1 makes Getnumbermax
                 // reachable. Example: min 3, max 5 gives 3, 4 or 5.
-                int tNumber = UnityEngine.Random.Range(resultItem.Getnumbermin, resultItem.Getnumbermax + 1); //getnumbermax max値を含む
-                return tNumber.ToString();
+                return UnityEngine.Random.Range(resultItem.Getnumbermin, resultItem.Getnumbermax + 1).ToString(); //getnumbermax max値を含む
         }
     }
 

@@ -143,13 +143,11 @@ public class SubPanelManager : MonoBehaviour {
     /// released; PPochaData must hold every ID in pochadbdatas.
     /// </summary>
     private bool CheckNewPocha() {
-        var ret = GlobalDB.pochadbdatas.Any(p =>
+        return GlobalDB.pochadbdatas.Any(p =>
                                     p.POPENCONDITION == POpenCondition.LevelUp &&
                                     p.PRARETYPE != PRareType.Rare &&
                                     p.Open_pram1 == PlayerData.psavedata.PlayerLevel &&
                                     !PlayerData.psavedata.PPochaData[ p.ID ].IsReleasePocha
                                     );
-
-        return ret;
     }
 }

@@ -224,8 +224,7 @@ public class SuperPirtyTime : MonoBehaviour, IBonus
         // Otherwise the last entry repeats.
         if (tableData.Rateloop)
         {
-            var num = currentNumber % range;
-            dropRate = tableData.Ratetable[num];
+            dropRate = tableData.Ratetable[currentNumber % range];
         }
         else
         {

@@ -358,7 +358,7 @@ public class TargetShootingEnemy : MonoBehaviour
 			}
 
 			// コピー
-			GameObject tObj = Instantiate(tmpobj) as GameObject;
+			GameObject tObj = Instantiate(tmpobj);
 
 			// ボトムに格納
 			tObj.transform.SetParent(gameObject.transform.parent.transform, false);
