@@ -204,16 +204,16 @@ public class GameManager : MonoBehaviour
 				int ranPocha = Random.Range (0, GlobalDB.NUMBER_NORMLSLOT);
 				createPocha = this.CreateSelectPocha (PlayerData.psavedata.PPochasPirtys [0].NormalPochas [ranPocha]);
 			}
-			Vector3 mousePosition;
+			Vector3 launchVector;
 			//  Mathf.Sin(角度ラジアン) * 距離とすればy軸方向の移動量、Mathf.Cos(角度ラジアン) * 距離とすればz軸方向の移動量
 			float rad = 50 * Mathf.Deg2Rad;
 			float y = Mathf.Sin (rad) * 0.1f;
 			//50度方向のy軸方向の移動量、cos(rad)を求める
 			float z = Mathf.Cos (rad) * 0.1f;
-			mousePosition = new Vector3 (0.0f, y, z);
+			launchVector = new Vector3 (0.0f, y, z);
 
 			// 方向ベクトルと大きさを求める
-			Vector3 direction = Vector3.Normalize (mousePosition) * 20;
+			Vector3 direction = Vector3.Normalize (launchVector) * 20;
 
 			createPocha.GetComponent<Pocha> ().SetFlying ();
 			createPocha.transform.position = new Vector3 (posX, -1.71f, -16.33f);
@@ -232,7 +232,7 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	public	void	DropInPocha(float rareRate)
 	{
-		float num = rareRate;
+		float rareThreshold = rareRate;
 		Vector3 vec = new Vector3 (Random.Range (-3f, 3f), 13, 12);
 		float res = UnityEngine.Random.Range (0, 100.0f);
 
@@ -240,13 +240,13 @@ public class GameManager : MonoBehaviour
 		// 101. A roll of 0 to 100 can never exceed 101, so the rare branch is forced and the
 		// counter resets.
 		if (PlayerData.NoRarePochaCounter >= GlobalDB.DROP_FARCERAREDROP_LIMIT) {
-			num = 101;
+			rareThreshold = 101;
 			PlayerData.NoRarePochaCounter = 0;
 		} 
 
 		// rareRate is the percent chance of the rare branch. A roll above it drops a random
 		// released non-rare toy instead.
-		if (res > num) {
+		if (res > rareThreshold) {
 			var dropPochas = (from p in GlobalDB.pochadbdatas
 				where p.PRARETYPE != PRareType.Rare
 				where PlayerData.psavedata.PPochaData[p.ID].IsReleasePocha

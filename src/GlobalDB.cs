@@ -237,11 +237,11 @@ public class GlobalDB : SingletonMonoBehaviour<GlobalDB>
 		levelListData = this.levelData.dataArray;
 		bonusdbdatas = this.bonusdb.dataArray;
 		// These lists are only appended to, so a second Awake would add duplicate entries.
-		foreach (PresentBoxItem boxss in this.presentboxitemdb) {
-			GlobalDB.presentBoxItemDatas.Add (boxss.dataArray);
+		foreach (PresentBoxItem boxTable in this.presentboxitemdb) {
+			GlobalDB.presentBoxItemDatas.Add (boxTable.dataArray);
 		}
-		foreach (PresentBoxItem boxss in this.ptpboxitemdb) {
-			GlobalDB.ptpBoxItemDatas.Add (boxss.dataArray);
+		foreach (PresentBoxItem boxTable in this.ptpboxitemdb) {
+			GlobalDB.ptpBoxItemDatas.Add (boxTable.dataArray);
 		}
 		rarePochadbDatas = this.rarepocharatedb.dataArray;
 		pirtyTimeTableDatas = pirtyTimeTabledb.dataArray;

@@ -3,14 +3,11 @@
 /// </summary>
 public class HelpMessage
 {
-    /// <summary>
-    /// isShow sets IsShowSettable.
-    /// </summary>
-    public HelpMessage(string msg, bool isAutoClose, bool isShow)
+    public HelpMessage(string msg, bool isAutoClose, bool isShowSettable)
     {
         Message = msg;
         IsAutoClose = isAutoClose;
-        IsShowSettable = isShow;
+        IsShowSettable = isShowSettable;
     }
 
     /// <summary>メッセージ本文</summary>

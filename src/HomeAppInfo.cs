@@ -51,10 +51,10 @@ public class HomeAppInfo : PopMsgAnimation {
 	/// Opens the privacy.
 	/// </summary>
 	public void OpenPrivacy(){
-		GameObject boxPrefab = (GameObject)Instantiate (Resources.Load ("Home/PanelAppInfoPrivacy"));
+		GameObject panelObj = (GameObject)Instantiate (Resources.Load ("Home/PanelAppInfoPrivacy"));
 		// Parented to this panel's parent, not to this panel, so the sub-panel stays open even if
 		// this panel closes.
-		boxPrefab.transform.SetParent (gameObject.transform.parent.transform, false);
+		panelObj.transform.SetParent (gameObject.transform.parent.transform, false);
 	}
 
 
@@ -63,8 +63,8 @@ public class HomeAppInfo : PopMsgAnimation {
 	/// Opens the commercial.
 	/// </summary>
 	public void OpenCommercial(){
-		GameObject boxPrefab = (GameObject)Instantiate (Resources.Load ("Home/PanelAppInfoCommercial"));
-		boxPrefab.transform.SetParent (gameObject.transform.parent.transform, false);
+		GameObject panelObj = (GameObject)Instantiate (Resources.Load ("Home/PanelAppInfoCommercial"));
+		panelObj.transform.SetParent (gameObject.transform.parent.transform, false);
 	}
 
 
@@ -72,8 +72,8 @@ public class HomeAppInfo : PopMsgAnimation {
 	/// Opens the credit.
 	/// </summary>
 	public void OpenCredit(){
-		GameObject boxPrefab = (GameObject)Instantiate (Resources.Load ("Home/PanelAppInfoCredit"));
-		boxPrefab.transform.SetParent (gameObject.transform.parent.transform, false);
+		GameObject panelObj = (GameObject)Instantiate (Resources.Load ("Home/PanelAppInfoCredit"));
+		panelObj.transform.SetParent (gameObject.transform.parent.transform, false);
 	}
 
 
@@ -81,8 +81,8 @@ public class HomeAppInfo : PopMsgAnimation {
 	/// Opens the terms.
 	/// </summary>
 	public void OpenTerms(){
-		GameObject boxPrefab = (GameObject)Instantiate (Resources.Load ("Home/PanelAppInfoTerms"));
-		boxPrefab.transform.SetParent (gameObject.transform.parent.transform, false);
+		GameObject panelObj = (GameObject)Instantiate (Resources.Load ("Home/PanelAppInfoTerms"));
+		panelObj.transform.SetParent (gameObject.transform.parent.transform, false);
 	}
 
 

@@ -12,7 +12,7 @@ public class LibraryPochaDetail : MonoBehaviour ,IPointerDownHandler,IDragHandle
         [SerializeField] private Text pSource       = null;
         [SerializeField] private Transform pPos     = null;
         
-		private float touchModelTimeCount;
+		private float touchModelStartTime;
 		private bool isPunchAnime;
         private string ID = string.Empty;
         private string snsMessage = string.Empty;
@@ -71,13 +71,13 @@ public class LibraryPochaDetail : MonoBehaviour ,IPointerDownHandler,IDragHandle
             }
             
             // 落とした回数
-            int num;
+            int dropCount;
             if(pSource != null)
             {
-				num = PlayerData.psavedata.PPochaData[pid].NumPocha;
+				dropCount = PlayerData.psavedata.PPochaData[pid].NumPocha;
 				// Keeps the count within six digits.
-				num = Mathf.Clamp(num, 0, 999999);
-                pSource.text = "落とした数 : " + num;
+				dropCount = Mathf.Clamp(dropCount, 0, 999999);
+                pSource.text = "落とした数 : " + dropCount;
             }
 
 			ID = data.ID;
@@ -118,7 +118,7 @@ public class LibraryPochaDetail : MonoBehaviour ,IPointerDownHandler,IDragHandle
 		public void OnPointerUp(PointerEventData eventData)
 		{
 			var nowTime = Time.realtimeSinceStartup;
-			var touchTime = nowTime - touchModelTimeCount;
+			var touchTime = nowTime - touchModelStartTime;
 
 			// Only a press shorter than half a second counts as a tap. The flag keeps a new punch
 			// from starting while one is running.
@@ -134,7 +134,7 @@ public class LibraryPochaDetail : MonoBehaviour ,IPointerDownHandler,IDragHandle
 
 		public void OnPointerDown(PointerEventData eventData)
 		{
-			touchModelTimeCount = Time.realtimeSinceStartup;
+			touchModelStartTime = Time.realtimeSinceStartup;
 		}
 
 		public void FinishPunchAnime()

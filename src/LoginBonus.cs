@@ -166,12 +166,12 @@ public class LoginBonus : MonoBehaviour
     private void ShowLoginBonusPanel(string _title, string _msg)
     {
         //ログインボーナスを表示
-        GameObject effectObj = Instantiate(Resources.Load("System/ConfirmationTitleMessage")) as GameObject;
-        effectObj.transform.SetParent(this.gameObject.transform, false);
-        effectObj.GetComponent<SelectMessage>().IsIgnoreTimeScale = true;
+        GameObject messageObj = Instantiate(Resources.Load("System/ConfirmationTitleMessage")) as GameObject;
+        messageObj.transform.SetParent(this.gameObject.transform, false);
+        messageObj.GetComponent<SelectMessage>().IsIgnoreTimeScale = true;
         // The close callback advances only on a true result; on false the item stays at the head
         // with its reward already applied, and nothing further is shown.
-        effectObj.GetComponent<SelectMessage>().Init(_msg, _title, CompleteClosePanle);
+        messageObj.GetComponent<SelectMessage>().Init(_msg, _title, CompleteClosePanle);
     }
 
     /// <summary>
@@ -198,9 +198,9 @@ public class LoginBonus : MonoBehaviour
     {
         // The keys are copied first because the loop writes values back into the dictionary, which
         // would invalidate an enumerator over its keys.
-        List<string> reserve3000keys = new List<string>(PlayerData.psavedata.UsedExItemID.Keys);
+        List<string> reserveKeys = new List<string>(PlayerData.psavedata.UsedExItemID.Keys);
 
-        foreach (var reserveKey in reserve3000keys)
+        foreach (var reserveKey in reserveKeys)
         {
             // falseの場合は下記がまだ出していない
             if (!PlayerData.psavedata.UsedExItemID[reserveKey])
@@ -281,12 +281,12 @@ public class LoginBonus : MonoBehaviour
     private void ShowGetItemPanel(string _msg, string _title)
     {
         // アイテムゲットを表示
-        GameObject effectObj = Instantiate(Resources.Load("System/ConfirmationTitleMessage")) as GameObject;
-        effectObj.transform.SetParent(this.gameObject.transform, false);
-        effectObj.GetComponent<SelectMessage>().IsIgnoreTimeScale = true;
+        GameObject messageObj = Instantiate(Resources.Load("System/ConfirmationTitleMessage")) as GameObject;
+        messageObj.transform.SetParent(this.gameObject.transform, false);
+        messageObj.GetComponent<SelectMessage>().IsIgnoreTimeScale = true;
         // Same chaining as the daily panels: a false result leaves the entry queued and stops the
         // sequence.
-        effectObj.GetComponent<SelectMessage>().Init(_msg,_title , CompleteInputIDItemClosePanle);
+        messageObj.GetComponent<SelectMessage>().Init(_msg,_title , CompleteInputIDItemClosePanle);
     }
 
     /// <summary>

@@ -22,10 +22,10 @@ public class PShopManager : MonoBehaviour,ISubPanel
     /// </summary>
     private IEnumerator LoadPocha()
     {
-		var pdatas1 = GlobalDB.pochadbdatas.Where(p => p.POPENCONDITION == POpenCondition.Purchase && p.PRARETYPE != PRareType.Rare && p.Open_pram1 <= PlayerData.psavedata.PlayerLevel && !PlayerData.psavedata.PPochaData[p.ID].IsReleasePocha).OrderBy(p => p.Open_pram1).ToArray();
-		var pdatas2 = GlobalDB.pochadbdatas.Where(p => p.POPENCONDITION == POpenCondition.Purchase && p.PRARETYPE != PRareType.Rare && p.Open_pram1 > PlayerData.psavedata.PlayerLevel && !PlayerData.psavedata.PPochaData[p.ID].IsReleasePocha).OrderBy(p => p.Open_pram1).ToArray();
+		var purchasableDatas = GlobalDB.pochadbdatas.Where(p => p.POPENCONDITION == POpenCondition.Purchase && p.PRARETYPE != PRareType.Rare && p.Open_pram1 <= PlayerData.psavedata.PlayerLevel && !PlayerData.psavedata.PPochaData[p.ID].IsReleasePocha).OrderBy(p => p.Open_pram1).ToArray();
+		var levelLockedDatas = GlobalDB.pochadbdatas.Where(p => p.POPENCONDITION == POpenCondition.Purchase && p.PRARETYPE != PRareType.Rare && p.Open_pram1 > PlayerData.psavedata.PlayerLevel && !PlayerData.psavedata.PPochaData[p.ID].IsReleasePocha).OrderBy(p => p.Open_pram1).ToArray();
 		
-		var pdatas = pdatas1.Concat(pdatas2).ToArray();
+		var pdatas = purchasableDatas.Concat(levelLockedDatas).ToArray();
 		
 		foreach(var pdata in pdatas)
         {

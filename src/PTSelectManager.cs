@@ -63,34 +63,34 @@ public class PTSelectManager : MonoBehaviour,ISubPanel{
 
 		// Only unlocked Normal and SP entries are listed; Rare ones never appear here. Every ID in
 		// the DB must have a PPochaData entry.
-		PochadbData[] normalData = GlobalDB.pochadbdatas.Where(p=>p.PRARETYPE != PRareType.Rare && PlayerData.psavedata.PPochaData[p.ID].IsReleasePocha == true).ToArray();
+		PochadbData[] releasedData = GlobalDB.pochadbdatas.Where(p=>p.PRARETYPE != PRareType.Rare && PlayerData.psavedata.PPochaData[p.ID].IsReleasePocha == true).ToArray();
 		PochadbData[] sortData;
 		switch (curretSortType) {
 		case 0:
 			// Types 0 and 1 filter by type and keep DB order; 2 to 4 sort the whole list.
-			sortData = normalData.Where (p => p.PRARETYPE == PRareType.Normal).ToArray ();
+			sortData = releasedData.Where (p => p.PRARETYPE == PRareType.Normal).ToArray ();
 			break;
 		case 1:
-			sortData = normalData.Where (p => p.PRARETYPE == PRareType.SP).ToArray ();
+			sortData = releasedData.Where (p => p.PRARETYPE == PRareType.SP).ToArray ();
 			break;
 		case 2:
-			sortData = normalData.Where (p => p.PRARETYPE != PRareType.Rare && PlayerData.psavedata.PPochaData[p.ID].IsReleasePocha == true).OrderBy (p => p.Lib_no).ToArray ();
+			sortData = releasedData.Where (p => p.PRARETYPE != PRareType.Rare && PlayerData.psavedata.PPochaData[p.ID].IsReleasePocha == true).OrderBy (p => p.Lib_no).ToArray ();
 			break;
 		case 3:
-			sortData = normalData.Where (p => p.PRARETYPE != PRareType.Rare && PlayerData.psavedata.PPochaData[p.ID].IsReleasePocha == true).OrderBy (p => PlayerData.psavedata.PPochaData[p.ID].FirstGetTimePocha).ToArray ();
+			sortData = releasedData.Where (p => p.PRARETYPE != PRareType.Rare && PlayerData.psavedata.PPochaData[p.ID].IsReleasePocha == true).OrderBy (p => PlayerData.psavedata.PPochaData[p.ID].FirstGetTimePocha).ToArray ();
 			break;
 		case 4:
-			sortData = normalData.Where (p => p.PRARETYPE != PRareType.Rare && PlayerData.psavedata.PPochaData[p.ID].IsReleasePocha == true).OrderBy (p => p.PCHARACATEGORY).ToArray ();
+			sortData = releasedData.Where (p => p.PRARETYPE != PRareType.Rare && PlayerData.psavedata.PPochaData[p.ID].IsReleasePocha == true).OrderBy (p => p.PCHARACATEGORY).ToArray ();
 			break;
 		default:
-			sortData = normalData.Where (p => p.PRARETYPE != PRareType.Rare && PlayerData.psavedata.PPochaData[p.ID].IsReleasePocha == true).ToArray ();
+			sortData = releasedData.Where (p => p.PRARETYPE != PRareType.Rare && PlayerData.psavedata.PPochaData[p.ID].IsReleasePocha == true).ToArray ();
 			break;
 		}
 
 		foreach (PochadbData ndata in sortData) {
-			GameObject temp = Instantiate (Resources.Load ("PTSelect/PanelPT")) as GameObject;
-			temp.transform.SetParent (itemsParent,false);
-			temp.GetComponent<PTSelectPocha> ().SetID (ndata.ID, false);
+			GameObject itemObj = Instantiate (Resources.Load ("PTSelect/PanelPT")) as GameObject;
+			itemObj.transform.SetParent (itemsParent,false);
+			itemObj.GetComponent<PTSelectPocha> ().SetID (ndata.ID, false);
 		}
 
 		// IndexOf finds the first match, so several null entries all map to slot 0; nulls are
@@ -127,11 +127,11 @@ public class PTSelectManager : MonoBehaviour,ISubPanel{
 	}
 
 	public void ShowSortlist(){
-		GameObject temp = Instantiate (Resources.Load ("PTSelect/PanelSortPTSelect")) as GameObject;
-		temp.transform.SetParent (gameObject.transform.parent.transform,false);
-		temp.GetComponent<PopMsgAnimation> ().IsIgnoreTimeScale = true;
+		GameObject sortPanelObj = Instantiate (Resources.Load ("PTSelect/PanelSortPTSelect")) as GameObject;
+		sortPanelObj.transform.SetParent (gameObject.transform.parent.transform,false);
+		sortPanelObj.GetComponent<PopMsgAnimation> ().IsIgnoreTimeScale = true;
 		// The popup calls ChangeList with the chosen sort number.
-		temp.GetComponent<PTSelectSort> ().EventSelectSortType.AddListener (ChangeList);
+		sortPanelObj.GetComponent<PTSelectSort> ().EventSelectSortType.AddListener (ChangeList);
 	}
 
 	public void ChangeList(int no){
@@ -145,28 +145,28 @@ public class PTSelectManager : MonoBehaviour,ISubPanel{
 	/// entries.
 	/// </summary>
 	private string GetSortName(int no){
-		string temp;
+		string sortName;
 		switch (no) {
 		case 0:
-			temp = "タイプ\n(ノーマル)";
+			sortName = "タイプ\n(ノーマル)";
 			break;
 		case 1:
-			temp = "タイプ\n(スペシャル)";
+			sortName = "タイプ\n(スペシャル)";
 			break;
 		case 2:
-			temp = "ずかん\n番号";
+			sortName = "ずかん\n番号";
 			break;
 		case 3:
-			temp = "入手日";
+			sortName = "入手日";
 			break;
 		case 4:
-			temp = "シリーズ";
+			sortName = "シリーズ";
 			break;
 		default:
-			temp = "タイプ\n(ノーマル)";
+			sortName = "タイプ\n(ノーマル)";
 			break;
 		}
-		return temp;
+		return sortName;
 	}
 
 	/// <summary>

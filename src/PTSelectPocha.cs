@@ -58,7 +58,7 @@ public class PTSelectPocha : MonoBehaviour{
 		ID = pid;
 		IsSelect = isSel;
 
-		PochadbData dictemp = GlobalDB.pochadbdatas.First (p => p.ID == pid);
+		PochadbData data = GlobalDB.pochadbdatas.First (p => p.ID == pid);
 
 		if (pImg != null) {
 			pImg.sprite = Resources.Load<Sprite> ("PochaIcon/large/" +pid);
@@ -71,8 +71,8 @@ public class PTSelectPocha : MonoBehaviour{
 		// RareType is set only when the type icon exists, so without pType it stays Normal by
 		// default.
 		if (pType != null) {
-			RareType = dictemp.PRARETYPE;
-			switch (dictemp.PRARETYPE) {
+			RareType = data.PRARETYPE;
+			switch (data.PRARETYPE) {
 			case PRareType.Normal:
 				pType.sprite = Resources.Load<Sprite> ("UI/common_icon_normal");
 				break;

@@ -196,11 +196,11 @@ public class PirtyTime : MonoBehaviour ,IBonus
 	/// </summary>
 	public int SelectBoxLevel(){
 		float rate=0f;
-		float rot=UnityEngine.Random.Range(0.0f,100.0f);
+		float roll=UnityEngine.Random.Range(0.0f,100.0f);
 
 		foreach(PirtyTimeBoxRateData rateData in GlobalDB.pirtyTimeBoxRateDatas){
 			rate += rateData.Rate;
-			if(rot <= rate){
+			if(roll <= rate){
 				return rateData.Pboxlevel;
 			}
 		}
@@ -210,13 +210,13 @@ public class PirtyTime : MonoBehaviour ,IBonus
 	public PBoxItem SelectItem(int srcLevel)
 	{
 		float rate=0f;
-		float rot=UnityEngine.Random.Range(0.0f,100.0f);
+		float roll=UnityEngine.Random.Range(0.0f,100.0f);
 		
 		// Indexed by the rolled level, so ptpBoxItemDatas must have an entry for every Pboxlevel
 		// that SelectBoxLevel can return.
 		foreach(PresentBoxItemData itemData in GlobalDB.ptpBoxItemDatas[srcLevel]){
 			rate += itemData.Rate;
-			if(rot <= rate){
+			if(roll <= rate){
 				return itemData.PBOXITEM;
 			}
 		}
@@ -243,11 +243,11 @@ public class PirtyTime : MonoBehaviour ,IBonus
 	public PirtyTimeTableData SelectTable()
 	{
 		float rate=0f;
-		float rot=UnityEngine.Random.Range(0.0f,100.0f);
+		float roll=UnityEngine.Random.Range(0.0f,100.0f);
 
 		foreach(PirtyTimeTableData TableData in GlobalDB.pirtyTimeTableDatas){
 			rate += TableData.Selectrate;
-				if(rot <= rate){
+				if(roll <= rate){
 					return TableData;
 				}
 		}

@@ -125,7 +125,7 @@ public class PlayerData : SingletonMonoBehaviour<PlayerData> {
     public static List<LastPlayStageData> InitDefaultPosition(int pnumber)
     {
         List<LastPlayStageData> lastplaystage = new List<LastPlayStageData>();
-        UnityEngine.Vector3 posindex = new UnityEngine.Vector3(-3f, -1.4f, -6.52f);
+        UnityEngine.Vector3 basePos = new UnityEngine.Vector3(-3f, -1.4f, -6.52f);
 
         for (int i = 0; i < pnumber; i++)
         {
@@ -136,18 +136,17 @@ public class PlayerData : SingletonMonoBehaviour<PlayerData> {
             var setumber = psavedata.PPochasPirtys[0].NormalPochas.Count;
             var ransu = UnityEngine.Random.Range(0, setumber);
             lastdata.PochaID = psavedata.PPochasPirtys[0].NormalPochas[ransu];
-            float dy = i % 3 * 3 + UnityEngine.Random.Range(-0.8f, 0.8f);
+            float dx = i % 3 * 3 + UnityEngine.Random.Range(-0.8f, 0.8f);
             // Twelve slots per layer: i - i / 12 * 12 is i mod 12, so every three slots step one
-            // row back by 3.23. For example, i = 7 gives row 2, dz = 6.46, and dy = 3 plus jitter.
+            // row back by 3.23. For example, i = 7 gives row 2, dz = 6.46, and dx = 3 plus jitter.
             float dz = (i - i / 12 * 12) / 3 * 3.23f;
             // Integer division puts each further group of twelve one layer higher by 3; with 12
             // slots every slot lands on layer 0.
-            float dx = i / 12 * 3;
-            // The offsets are passed as (dy, dx, dz), so dy moves along x and dx moves along y.
-            var a = posindex + new UnityEngine.Vector3(dy, dx, dz);
-            lastdata.Pos = (new Vec3(a.x, a.y, a.z));
-            var r = UnityEngine.Vector3.zero;
-            lastdata.Rot = (new Vec3(r.x, r.y, r.z));
+            float dy = i / 12 * 3;
+            var pos = basePos + new UnityEngine.Vector3(dx, dy, dz);
+            lastdata.Pos = (new Vec3(pos.x, pos.y, pos.z));
+            var rot = UnityEngine.Vector3.zero;
+            lastdata.Rot = (new Vec3(rot.x, rot.y, rot.z));
             lastplaystage.Add(lastdata);
         }
         return lastplaystage;

@@ -186,14 +186,14 @@ public class Pocha : MonoBehaviour {
 
         //ぽちゃだま
         Transform[] allChildren = gameObject.transform.parent.transform.GetComponentsInChildren<Transform>(false);
-        GameObject[] transformArray = allChildren.Where( p => p.tag == "Pocha" && (Vector3.Distance(p.position, gameObject.transform.position)) < 5 ).Select ( p => p.gameObject ).ToArray ();
+        GameObject[] nearbyPochas = allChildren.Where( p => p.tag == "Pocha" && (Vector3.Distance(p.position, gameObject.transform.position)) < 5 ).Select ( p => p.gameObject ).ToArray ();
 
-        foreach (GameObject obj in transformArray) {
+        foreach (GameObject obj in nearbyPochas) {
             if(obj != gameObject && obj.GetComponent<Rigidbody>() != null) {
-            Vector3 objTra = obj.transform.localPosition;
+            Vector3 objPos = obj.transform.localPosition;
             // Side comes from local x. A target at exactly the same x is pushed right. The push is
             // (±10, 10, 0) as a velocity change, whatever the mass.
-            if(objTra.x < gameObject.transform.localPosition.x) {
+            if(objPos.x < gameObject.transform.localPosition.x) {
             obj.GetComponent<Rigidbody>().AddForce(new Vector3(-1f,1f,0f) * 10 , ForceMode.VelocityChange);
             }
             else {

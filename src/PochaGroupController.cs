@@ -4,14 +4,14 @@ using System.Collections;
 public class PochaGroupController : MonoBehaviour {
 
     public void Jump() {
-		StartCoroutine(test());
+		StartCoroutine(JumpChildren());
     }
 
     /// <summary>
     /// Pushes each standing child up at speed 8, one per frame, so the jumps ripple through the
     /// group.
     /// </summary>
-    private IEnumerator test() {
+    private IEnumerator JumpChildren() {
 
         foreach (Transform child in transform) {
             if (child.gameObject != null && child.gameObject.tag == "Pocha") {

@@ -60,9 +60,9 @@ public class TargetShooting : MonoBehaviour, IBonus
 
     public void PlayingBonus()
     {
-        GameObject chunk = Instantiate(Resources.Load("Bonus/PochaEnemy")) as GameObject;
-        chunk.transform.SetParent(pochaGroup.transform, false);
-        chunk.GetComponent<TargetShootingEnemy>().BonusResultEvent.AddListener(ResultBonus);
+        GameObject enemyObj = Instantiate(Resources.Load("Bonus/PochaEnemy")) as GameObject;
+        enemyObj.transform.SetParent(pochaGroup.transform, false);
+        enemyObj.GetComponent<TargetShootingEnemy>().BonusResultEvent.AddListener(ResultBonus);
     }
 
     public void FinishBonus()

@@ -307,22 +307,22 @@ public class TargetShootingEnemy : MonoBehaviour
 		yield return new WaitForSeconds(1.0f);
 
 		// この子の近い順にポチャを取得
-		GameObject[] transformArray = gameObject.transform.parent.transform.GetComponentsInChildren<Transform>(false)
+		GameObject[] pochasByDistance = gameObject.transform.parent.transform.GetComponentsInChildren<Transform>(false)
 			.Where(p => p.tag == "Pocha").Select(p => p.gameObject).OrderBy(p => Vector3.Distance(p.transform.position, gameObject.transform.position)).ToArray();
 
 		// 元になるポチャを作る
 		PochadbData pdata = GlobalDB.pochadbdatas.First(p => p.ID == targetId);
 		// The loaded prefab gets its data and name before cloning, so every Instantiate copy below
 		// inherits them.
-		GameObject tmpobj = Resources.Load<GameObject>("Pochas/" + targetId);
-		tmpobj.GetComponent<Pocha>().Pochadata = pdata;
-		tmpobj.name = pdata.ID;
+		GameObject pochaPrefab = Resources.Load<GameObject>("Pochas/" + targetId);
+		pochaPrefab.GetComponent<Pocha>().Pochadata = pdata;
+		pochaPrefab.name = pdata.ID;
 
 		// Candidates are sorted nearest first, so the count limit below swaps the closest eligible
 		// Pochas.
 		int changeCount = 0;
 
-		foreach (GameObject obj in transformArray)
+		foreach (GameObject obj in pochasByDistance)
 		{
 			// nullは対象にしない
 			if (obj == null)
@@ -358,16 +358,16 @@ public class TargetShootingEnemy : MonoBehaviour
 			}
 
 			// コピー
-			GameObject tObj = Instantiate(tmpobj);
+			GameObject newPocha = Instantiate(pochaPrefab);
 
 			// ボトムに格納
-			tObj.transform.SetParent(gameObject.transform.parent.transform, false);
+			newPocha.transform.SetParent(gameObject.transform.parent.transform, false);
 			// The replacement takes the replaced Pocha's local pose under the same parent.
-			tObj.transform.localPosition = obj.transform.localPosition;
-			tObj.transform.localRotation = obj.transform.localRotation;
+			newPocha.transform.localPosition = obj.transform.localPosition;
+			newPocha.transform.localRotation = obj.transform.localRotation;
 
 			// ボムをON（これがないと列を正しく認識してくれない）
-			tObj.GetComponent<Pocha>().SetBom();
+			newPocha.GetComponent<Pocha>().SetBom();
 
 			// 削除
 			Destroy(obj);

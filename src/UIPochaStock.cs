@@ -38,9 +38,9 @@ public class UIPochaStock : MonoBehaviour {
     /// </summary>
     public void ChangeVisiblePocha(int num) {
         int count = 0;
-        int maxNum = imgShootIcons.Count - num;
+        int hiddenCount = imgShootIcons.Count - num;
         foreach (var img in imgShootIcons) {
-            if (count < maxNum) {
+            if (count < hiddenCount) {
                 img.enabled = false;
             } else {
                 img.enabled = true;

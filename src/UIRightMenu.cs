@@ -44,9 +44,9 @@ public class UIRightMenu : MonoBehaviour {
     }
 
     public void ScreenShot() {
-        GameObject SSImage = Instantiate(Resources.Load("SubPanel/ScreenShot")) as GameObject;
-        SSImage.transform.SetParent(this.gameObject.transform.parent.transform, false);
-        SSImage.transform.GetComponent<ScreenCaptureController>().EventCloseSS.AddListener(() => ChangeBtnFunction());
+        GameObject screenShotPanel = Instantiate(Resources.Load("SubPanel/ScreenShot")) as GameObject;
+        screenShotPanel.transform.SetParent(this.gameObject.transform.parent.transform, false);
+        screenShotPanel.transform.GetComponent<ScreenCaptureController>().EventCloseSS.AddListener(() => ChangeBtnFunction());
         // Remembers prior touchability so closing the screenshot only restores input that was on
         // before.
         isCurrentTouchable = gameManagerObj.GetComponent<GameManager>().IsTouchable;
