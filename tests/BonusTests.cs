@@ -8,7 +8,7 @@ using Object = UnityEngine.Object;
 
 namespace Tests
 {
-	/// <summary>The bonuses (jobs C1–C7), queued through the in-game debug bar's bonus panel.</summary>
+	/// <summary>The bonuses, queued through the in-game debug bar's bonus panel.</summary>
 	public class BonusTests
 	{
 		/// <summary>The game scene with the debug bar on and every tutorial image already seen.</summary>

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>The in-game debug bar (job E2).</summary>
+	/// <summary>The in-game debug bar.</summary>
 	public class DebugTests
 	{
 		/// <summary>The game scene, with the force-event flag of the home debug menu set as asked.</summary>

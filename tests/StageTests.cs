@@ -11,7 +11,7 @@ using Object = UnityEngine.Object;
 
 namespace Tests
 {
-	/// <summary>The game stage (jobs B1–B11), played through the host's "main" scene.</summary>
+	/// <summary>The game stage, played through the host's "main" scene.</summary>
 	public class StageTests
 	{
 		static Transform Pochas => GameObject.Find("PochaGroups").transform;
