@@ -124,9 +124,6 @@ namespace Host
 			return f?.GetValue(c);
 		}
 
-		/// <summary>A child's component, found by path.</summary>
-		public static T At<T>(GameObject root, string path) => root.transform.Find(path).GetComponent<T>();
-
 		/// <summary>Wires a persistent call, as the inspector does for a button or an event.</summary>
 		public static void Wire(UnityEventBase evt, Object target, string method, params object[] args) => evt.AddPersistentListener(target, method, args);
 

@@ -11,15 +11,15 @@ namespace Host
 {
 	static class Data
 	{
-		static bool importers;
+		static bool importersRegistered;
 
 		static string Dir => Path.Combine(AppContext.BaseDirectory, "Data");
 
 		static T[] Rows<T>(string file)
 		{
-			if (!importers)
+			if (!importersRegistered)
 			{
-				importers = true;
+				importersRegistered = true;
 				JsonMapper.RegisterImporter<double, float>(d => (float)d);
 				JsonMapper.RegisterImporter<int, float>(i => i);
 				var register = typeof(Data).GetMethod(nameof(EnumImporter), BindingFlags.Static | BindingFlags.NonPublic);

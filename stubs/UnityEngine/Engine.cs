@@ -287,7 +287,7 @@ namespace UnityEngine
 		{
 			if (obj == null) return;
 			if (obj is GameObject go) DestroyTree(go, true);
-			else if (obj is Transform t) LogError("Destroying the transform component is not allowed.");
+			else if (obj is Transform) LogError("Destroying the transform component is not allowed.");
 			else if (obj is Component c)
 			{
 				DestroyComponent(c);
